@@ -1,0 +1,9 @@
+using Android.Graphics;
+
+namespace BusinessLibrary.ImageHelper
+{
+    public enum ScaleOptions
+    {
+        PreserveDimensions
+    }
+}

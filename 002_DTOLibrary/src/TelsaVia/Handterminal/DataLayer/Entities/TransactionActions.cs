@@ -1,0 +1,12 @@
+namespace TelsaVia.Handterminal.DataLayer.Entities
+{
+    public enum TransactionActions
+    { 
+        StockTaking,
+        Print,
+        PrintQue,
+        Change,
+        Campain,
+        Complaint
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using TelsaVia.Handterminal.DataLayer.Entities;
+using TelsaVia.Handterminal.DTOLibrary.Campaign;
+
+namespace TelsaVia.Handterminal.DataLayer.Repositories
+{
+    public interface ICampaignRepository : IRepository<CampaignDTO>
+    {
+        List<CampaignDTO> GetAll();
+
+        CampaignDTO GetByLineID(int lineID);
+
+        List<CampaignDTO> GetByDetailID(int detailID);
+
+        CampaignDTO GetSameCampaign(int campaignID, int lineID, int detailID);
+	}
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using TelsaVia.Handterminal.DTOLibrary.Settings;
+
+namespace TelsaVia.Handterminal.DataLayer.Repositories
+{
+    public interface ISettingsRepository : IRepository<SettingsDTO>
+    {
+        List<SettingsDTO> GetAll();
+
+		SettingsDTO GetByID(int id);
+
+		SettingsDTO GetByName(string setting);
+
+        List<SettingsDTO> GetAllByName(string setting);
+    }
+}

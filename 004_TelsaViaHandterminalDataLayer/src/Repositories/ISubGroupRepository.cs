@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using TelsaVia.Handterminal.DTOLibrary;
+using TelsaVia.Handterminal.DTOLibrary.Groups;
+
+namespace TelsaVia.Handterminal.DataLayer.Repositories
+{
+    public interface ISubGroupRepository : IRepository<SubGroupDTO>
+    {
+
+		List<LookupValue> GetSubGroupsFromMainGroupNo(int mainGroupNo);
+
+		int? GetSubGroupNoFromSubGroup(string subGroup);
+    }
+}
