@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using TelsaVia.Handterminal.DataLayer.Entities;
-using TelsaVia.Handterminal.DTOLibrary.Campaign;
+using DTOLibrary.Campaign;
 
 namespace TelsaVia.Handterminal.DataLayer.Repositories
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using TelsaVia.Handterminal.DTOLibrary.Device;
+using DTOLibrary.Device;
 
 namespace TelsaVia.Handterminal.DataLayer.Repositories
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using TelsaVia.Handterminal.DTOLibrary;
-using TelsaVia.Handterminal.DTOLibrary.Groups;
+using DTOLibrary;
+using DTOLibrary.Groups;
 
 namespace TelsaVia.Handterminal.DataLayer.Repositories
 {

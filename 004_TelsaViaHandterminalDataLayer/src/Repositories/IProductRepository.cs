@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using TelsaVia.Handterminal.DTOLibrary;
+using DTOLibrary;
 
 namespace TelsaVia.Handterminal.DataLayer.Repositories
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using TelsaVia.Handterminal.DTOLibrary.Settings;
+using DTOLibrary.Settings;
 
 namespace TelsaVia.Handterminal.DataLayer.Repositories
 {

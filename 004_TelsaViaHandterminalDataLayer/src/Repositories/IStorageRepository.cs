@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using TelsaVia.Handterminal.DTOLibrary;
-using TelsaVia.Handterminal.DTOLibrary.Storage;
+using DTOLibrary;
+using DTOLibrary.Storage;
 
 namespace TelsaVia.Handterminal.DataLayer.Repositories
 {

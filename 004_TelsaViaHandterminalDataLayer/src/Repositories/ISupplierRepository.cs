@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using TelsaVia.Handterminal.DTOLibrary;
-using TelsaVia.Handterminal.DTOLibrary.Suppliers;
+using DTOLibrary;
+using DTOLibrary.Suppliers;
 
 namespace TelsaVia.Handterminal.DataLayer.Repositories
 {

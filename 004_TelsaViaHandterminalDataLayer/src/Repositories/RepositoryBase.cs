@@ -327,7 +327,7 @@ namespace TelsaVia.Handterminal.DataLayer.Repositories
             {
                 string tableName = db.Table<TABLE>().Table.TableName;
 
-                if (db.Query<object>("SELECT name FROM sqlite_master WHERE type='table' AND name=?", tableName).Count() == 0)
+                if (db.Query<TABLE>("SELECT name FROM sqlite_master WHERE type='table' AND name=?", tableName).Count() == 0)
                 {
                     db.CreateTable<TABLE>(CreateFlags.AllImplicit);
                 }

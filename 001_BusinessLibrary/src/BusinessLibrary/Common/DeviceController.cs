@@ -13,7 +13,7 @@ namespace BusinessLibrary.Common
     {
         public string GetUniqueDeviceID(Context context)
         {
-            string deviceId = Settings.Secure.GetString(context.ContentResolver, Settings.Secure.AndroidId);
+            string deviceId = Android.Provider.Settings.Secure.GetString(context.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
             TsLog.LogAction(GetType().Name, null, TimeSpan.Zero, "DEVICE ID: " + deviceId);
 
             return deviceId;

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using TelsaVia.Handterminal.DataLayer;
 using TelsaVia.Handterminal.DataLayer.Repositories;
-using TelsaVia.Handterminal.DataLayer.Repositories.Impl;
 
 namespace BusinessLibrary.Products {
     /// <summary>

@@ -1,7 +1,6 @@
-using BusinessLibrary.CloudService;
 using System.ServiceModel;
 
-namespace BusinessLibrary.Repositories
+namespace BusinessLibrary
 {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
@@ -9,13 +8,6 @@ namespace BusinessLibrary.Repositories
     {
         public TsCloudServiceClient() { }
 
-        public TsCloudServiceClient(string endpointConfigurationName) : base(endpointConfigurationName) { }
-
-        public TsCloudServiceClient(string endpointConfigurationName, string remoteAddress)
-            : base(endpointConfigurationName, remoteAddress) { }
-
-        public TsCloudServiceClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress)
-            : base(endpointConfigurationName, remoteAddress) { }
         public TsCloudServiceClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) :
                 base(binding, remoteAddress) { }
 
