@@ -14,6 +14,7 @@ using Android.OS;
 using Android.Views;
 using no.telsavia.handterminal.Toolbars;
 using Android.Widget;
+using BusinessLibrary;
 using BusinessLibrary.Barcodescanner;
 using BusinessLibrary.Events;
 

@@ -7,6 +7,7 @@ using Android.App;
 using Android.Content.PM;
 using Android.OS;
 using AndroidX.Fragment.App;
+using Fragment = AndroidX.Fragment.App.Fragment;
 using Android.Widget;
 
 namespace no.telsavia.handterminal

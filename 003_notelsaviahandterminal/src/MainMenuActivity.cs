@@ -16,9 +16,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.OS;
-using BusinessLibrary.BackgroundService;
 using no.telsavia.handterminal.Components;
-using no.telsavia.handterminal.Fragments.MainMenu;
 using no.telsavia.handterminal.BackgroundService;
 using no.telsavia.handterminal.Dialogs;
 using no.telsavia.handterminal.Campaign;
@@ -27,14 +25,10 @@ using BusinessLibrary.Transactions;
 using BusinessLibrary.Updater;
 using BusinessLibrary;
 using DTOLibrary.Campaign;
-using DTOLibrary.DeviceSettings;
-using DTOLibrary.Transaction;
 using no.telsavia.handterminal.Broadcast;
 using no.telsavia.handterminal.Broadcast.Event;
-using no.telsavia.handterminal.Dialogs.EventArgumentes;
 using BusinessLibrary.Barcodescanner;
 using BusinessLibrary.Common;
-using DTOLibrary.DeviceSettings.Enums;
 using no.telsavia.handterminal.Selection;
 using no.telsavia.handterminal.Toolbars;
 
@@ -343,40 +337,8 @@ namespace no.telsavia.handterminal
         {
         }
 
-        /// <summary>
-        /// Takes an object so it can serve as a generic callback. Anything that is not a non-empty
-        /// string is ignored; otherwise it opens the packing slip screen with that value.
-        /// </summary>
-        private void StartPackingSlipActivity(object packingSlip)
-        {
-            var ps = packingSlip as string;
-
-            if (ps == null || string.IsNullOrEmpty(ps))
-            {
-                return;
-            }
-
-            PackingslipActivity.StartActivity(this, ps);
-        }
-
         private void StructureBtn_Click(object sender, EventArgs e)
         {
-        }
-
-        /// <summary>
-        /// Works like StartPackingSlipActivity: only a non-empty string name opens the structure
-        /// screen.
-        /// </summary>
-        private void StartStructureActivity(object newStructureName)
-        {
-            var name = newStructureName as string;
-
-            if (name == null || string.IsNullOrEmpty(name))
-            {
-                return;
-            }
-
-            StructureActivity.StartActivity(this, name);
         }
 
         private void ProductinfoBtn_Click(object sender, EventArgs e)

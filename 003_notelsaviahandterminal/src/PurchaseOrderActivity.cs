@@ -14,8 +14,6 @@ using DTOLibrary.StockTaking;
 using BusinessLibrary.Transactions;
 using no.telsavia.handterminal.BaseActivity;
 using no.telsavia.handterminal.TsLibrary.Enum;
-using no.telsavia.handterminal.TsLibrary.Event.EventArgument;
-using no.telsavia.handterminal.Transactions;
 
 namespace no.telsavia.handterminal
 {
@@ -48,7 +46,7 @@ namespace no.telsavia.handterminal
         protected override int GetHighestGroupIDFromCloud()
         {
             return
-                no.telsavia.handterminal.Components.CloudComHelperClass.GetHighestGroupIDFromCloud(context.Device.GetDevice().DeviceID.GetValueOrDefault(), "BestillingStart", "BestillingSlutt");
+                global::no.telsavia.handterminal.Components.CloudComHelperClass.GetHighestGroupIDFromCloud(context.Device.GetDevice().DeviceID.GetValueOrDefault(), "BestillingStart", "BestillingSlutt");
         }
 
         protected override StartRegisteredDTO GetOpenTransaction()

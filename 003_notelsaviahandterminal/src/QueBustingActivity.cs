@@ -21,8 +21,6 @@ using BusinessLibrary.Transactions;
 using no.telsavia.handterminal.BaseActivity;
 using no.telsavia.handterminal.Components;
 using no.telsavia.handterminal.TsLibrary.Enum;
-using no.telsavia.handterminal.TsLibrary.Event.EventArgument;
-using no.telsavia.handterminal.Transactions;
 
 namespace no.telsavia.handterminal
 {

@@ -24,23 +24,13 @@ namespace AndroidX.Fragment.App
         public Context Context => state.Activity;
         public Resources Resources => (state.Activity ?? Application.Context).Resources;
         public FragmentManager FragmentManager => (state.Activity as FragmentActivity)?.SupportFragmentManager;
-        public FragmentManager ParentFragmentManager => FragmentManager;
         public View View => state.View;
         public string Tag => state.Tag;
-        public int Id => state.ContainerId;
         public bool IsAdded => state.Added;
-        public bool IsHidden => state.Hidden;
         public bool IsVisible => state.IsVisible;
-        public bool IsResumed => state.Resumed;
-        public virtual bool UserVisibleHint { get; set; } = true;
 
-        public FragmentActivity RequireActivity() => Activity ?? throw new InvalidOperationException("Fragment " + this + " not attached to an activity.");
-        public Context RequireContext() => Context ?? throw new InvalidOperationException("Fragment " + this + " not attached to a context.");
-
-        public virtual void OnAttach(Context context) { }
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
-        public virtual void OnViewCreated(View view, Bundle savedInstanceState) { }
         public virtual void OnActivityCreated(Bundle savedInstanceState) { }
         public virtual void OnStart() { }
         public virtual void OnResume() { }
@@ -48,20 +38,14 @@ namespace AndroidX.Fragment.App
         public virtual void OnStop() { }
         public virtual void OnDestroyView() { }
         public virtual void OnDestroy() { }
-        public virtual void OnDetach() { }
-        public virtual void OnHiddenChanged(bool hidden) { }
         public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
-
-        public void StartActivity(Intent intent) => Activity?.StartActivity(intent);
 
         /// <summary>The result comes back to this fragment's OnActivityResult.</summary>
         public void StartActivityForResult(Intent intent, int requestCode) => DeviceHost.Current?.StartActivity(state.Activity, intent, requestCode, this);
 
-        void IHostedFragment.Attach(Context c) => OnAttach(c);
         void IHostedFragment.Create(Bundle b) => OnCreate(b);
         Dialog IHostedFragment.CreateDialog(Bundle b) => CreateDialogCore(b);
         View IHostedFragment.CreateView(LayoutInflater i, ViewGroup c, Bundle b) => OnCreateView(i, c, b);
-        void IHostedFragment.ViewCreated(View v, Bundle b) => OnViewCreated(v, b);
         void IHostedFragment.ActivityCreated(Bundle b) => OnActivityCreated(b);
         void IHostedFragment.Start() => OnStart();
         void IHostedFragment.Resume() => OnResume();
@@ -69,11 +53,9 @@ namespace AndroidX.Fragment.App
         void IHostedFragment.Stop() => OnStop();
         void IHostedFragment.DestroyView() => OnDestroyView();
         void IHostedFragment.Destroy() => OnDestroy();
-        void IHostedFragment.Detach() => OnDetach();
         void IHostedFragment.Cancel(IDialogInterface d) => CancelCore(d);
         void IHostedFragment.Dismissed(IDialogInterface d) => DismissedCore(d);
         void IHostedFragment.ActivityResult(int requestCode, int resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
-        void IHostedFragment.HiddenChanged(bool hidden) => OnHiddenChanged(hidden);
 
         internal virtual Dialog CreateDialogCore(Bundle b) => null;
         internal virtual void CancelCore(IDialogInterface d) { }
@@ -82,10 +64,7 @@ namespace AndroidX.Fragment.App
 
     public class DialogFragment : Fragment
     {
-        public const int StyleNormal = 0;
-        public const int StyleNoTitle = 1;
         public const int StyleNoFrame = 2;
-        public const int StyleNoInput = 3;
 
         public Dialog Dialog => State.Dialog;
 
@@ -103,7 +82,6 @@ namespace AndroidX.Fragment.App
         public void SetStyle(int style, int theme) { }
         public void Show(FragmentManager manager, string tag) => global::Android.Host.Fragments.ShowDialog(this, manager.Activity, tag);
         public virtual void Dismiss() => global::Android.Host.Fragments.DismissDialog(this);
-        public void DismissAllowingStateLoss() => Dismiss();
 
         internal override Dialog CreateDialogCore(Bundle b) => OnCreateDialog(b);
         internal override void CancelCore(IDialogInterface d) => OnCancel(d);
@@ -125,23 +103,13 @@ namespace AndroidX.Fragment.App
         internal List<Fragment> Added { get; } = new List<Fragment>();
         internal List<FragmentTransaction> Pending { get; } = new List<FragmentTransaction>();
 
-        public IList<Fragment> Fragments => Added.ToArray();
-
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-
-        public Fragment FindFragmentById(int id) => Added.FindLast(f => f.Id == id);
-        public Fragment FindFragmentByTag(string tag) => Added.FindLast(f => f.Tag == tag);
-
-        public bool ExecutePendingTransactions() => global::Android.Host.Fragments.ExecutePending(this);
     }
 
     /// <summary>Operations are kept and run in order on the UI looper after Commit (asynchronously, as on Android).</summary>
     public class FragmentTransaction : Java.Lang.Object
     {
-        public const int TransitNone = 0;
-        public const int TransitFragmentOpen = 4097;
         public const int TransitFragmentFade = 4099;
-        public const int TransitFragmentClose = 8194;
 
         internal FragmentTransaction(FragmentManager manager) { Manager = manager; }
 
@@ -155,20 +123,12 @@ namespace AndroidX.Fragment.App
         }
 
         public FragmentTransaction Add(int containerViewId, Fragment fragment) => Op("add", containerViewId, fragment);
-        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => Op("add", containerViewId, fragment, tag);
-        public FragmentTransaction Add(Fragment fragment, string tag) => Op("add", 0, fragment, tag);
         public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Op("replace", containerViewId, fragment);
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => Op("replace", containerViewId, fragment, tag);
         public FragmentTransaction Remove(Fragment fragment) => Op("remove", 0, fragment);
         public FragmentTransaction Show(Fragment fragment) => Op("show", 0, fragment);
         public FragmentTransaction Hide(Fragment fragment) => Op("hide", 0, fragment);
-        public FragmentTransaction Detach(Fragment fragment) => Op("remove", 0, fragment);
         public FragmentTransaction SetTransition(int transit) => this;
-        public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
-        public FragmentTransaction AddToBackStack(string name) => this;
 
         public int Commit() => global::Android.Host.Fragments.Commit(this);
-        public int CommitAllowingStateLoss() => Commit();
-        public void CommitNow() { Commit(); global::Android.Host.Fragments.ExecutePending(Manager); }
     }
 }

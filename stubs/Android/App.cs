@@ -30,11 +30,7 @@ namespace Android.App
         public bool MainLauncher { get; set; }
         public string Theme { get; set; }
         public string Icon { get; set; }
-        public string Name { get; set; }
-        public bool Exported { get; set; }
-        public bool NoHistory { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
-        public SoftInput WindowSoftInputMode { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -42,9 +38,6 @@ namespace Android.App
     {
         public string Name { get; set; }
         public bool Exported { get; set; }
-        public bool Enabled { get; set; } = true;
-        public string Label { get; set; }
-        public string Permission { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -52,10 +45,6 @@ namespace Android.App
     {
         public IntentFilterAttribute(string[] actions) { Actions = actions; }
         public string[] Actions { get; }
-        public string[] Categories { get; set; }
-        public string DataMimeType { get; set; }
-        public string DataScheme { get; set; }
-        public int Priority { get; set; }
     }
 
     public enum Result
@@ -86,36 +75,32 @@ namespace Android.App
         public Intent Intent { get; set; }
         public Window Window => window;
         public bool IsFinishing { get; internal set; }
-        public bool IsDestroyed => State == ActivityState.Destroyed;
+        internal bool IsDestroyed => State == ActivityState.Destroyed;
         public string Title { get => ActionBar.Title; set => ActionBar.Title = value; }
         public ActionBar ActionBar => actionBar ??= new ActionBar(DeviceHost.Current?.LabelOf(GetType()));
         public FragmentManager FragmentManager => fragmentManager ??= new FragmentManager(this);
         public LayoutInflater LayoutInflater => new LayoutInflater(this);
         public MenuInflater MenuInflater => new MenuInflater(this);
-        public View CurrentFocus => window.FocusedView(false);
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
         protected virtual void OnRestart() { }
         protected virtual void OnResume() { }
-        protected virtual void OnPostResume() { }
         protected virtual void OnPause() { }
         protected virtual void OnStop() { }
         protected virtual void OnDestroy() { }
         protected virtual void OnSaveInstanceState(Bundle outState) { }
         protected virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
-        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
 
         internal void CallCreate(Bundle b) => OnCreate(b);
         internal void CallStart() => OnStart();
         internal void CallRestart() => OnRestart();
-        internal void CallResume() { OnResume(); OnPostResume(); }
+        internal void CallResume() => OnResume();
         internal void CallPause() => OnPause();
         internal void CallStop() => OnStop();
         internal void CallDestroy() => OnDestroy();
         internal void CallSaveInstanceState(Bundle b) => OnSaveInstanceState(b);
         internal void CallActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
-        internal void CallRequestPermissionsResult(int requestCode, string[] permissions, Permission[] results) => OnRequestPermissionsResult(requestCode, permissions, results);
 
         public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
         public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
@@ -133,7 +118,7 @@ namespace Android.App
             {
                 KeyEventActions.Down => OnKeyDown(e.KeyCode, e),
                 KeyEventActions.Up => OnKeyUp(e.KeyCode, e),
-                _ => OnKeyMultiple(e.KeyCode, e.RepeatCount, e),
+                _ => OnKeyMultiple(e.KeyCode, 0, e),
             };
         }
 
@@ -181,7 +166,6 @@ namespace Android.App
 
         public override void StartActivity(Intent intent) => DeviceHost.Current?.StartActivity(this, intent, -1, null);
         public void StartActivityForResult(Intent intent, int requestCode) => DeviceHost.Current?.StartActivity(this, intent, requestCode, this);
-        public void StartActivityForResult(Type activityType, int requestCode) => StartActivityForResult(new Intent(this, activityType), requestCode);
 
         public void SetResult(Result resultCode) => SetResult(resultCode, null);
 
@@ -191,11 +175,8 @@ namespace Android.App
             ResultData = data;
         }
 
-        public bool ShouldShowRequestPermissionRationale(string permission) => false;
-
-        /// <summary>Every permission is granted; the answer arrives later on the looper, as on a device.</summary>
-        public void RequestPermissions(string[] permissions, int requestCode) =>
-            DeviceHost.Current?.Looper.Post(() => OnRequestPermissionsResult(requestCode, permissions, Array.ConvertAll(permissions, _ => Permission.Granted)));
+        /// <summary>Every permission is already granted on this device; nothing to ask.</summary>
+        public void RequestPermissions(string[] permissions, int requestCode) { }
     }
 
     internal enum ActivityState
@@ -241,17 +222,11 @@ namespace Android.App
             set { subtitle = value; if (toolbar != null) toolbar.Subtitle = value; }
         }
 
-        public bool IsShowing { get; private set; } = true;
 
         public void SetTitle(int resId) => Title = ResourceTable.Current.GetString(resId);
         public void SetSubtitle(int resId) => Subtitle = ResourceTable.Current.GetString(resId);
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
         public void SetHomeButtonEnabled(bool enabled) { }
-        public void SetDisplayShowHomeEnabled(bool showHome) { }
-        public void SetDisplayShowTitleEnabled(bool showTitle) { }
-        public void SetIcon(int resId) { }
-        public void Hide() => IsShowing = false;
-        public void Show() => IsShowing = true;
     }
 
     public class ActivityManager : Java.Lang.Object
@@ -285,8 +260,6 @@ namespace Android.App
         internal Intent Intent { get; }
 
         public static PendingIntent GetActivity(Android.Content.Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent("aktivitet", intent);
-        public static PendingIntent GetService(Android.Content.Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent("tjeneste", intent);
-        public static PendingIntent GetBroadcast(Android.Content.Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent("kringkasting", intent);
 
         public override string ToString() => Kind + " " + (Intent?.Component?.Name ?? Intent?.Action);
     }
@@ -297,8 +270,6 @@ namespace Android.App
         internal AlarmManager() { }
 
         public void Set(AlarmType type, long triggerAtMillis, PendingIntent operation) => DeviceHost.Current?.Alarm(type, triggerAtMillis, operation);
-        public void SetExact(AlarmType type, long triggerAtMillis, PendingIntent operation) => Set(type, triggerAtMillis, operation);
-        public void Cancel(PendingIntent operation) { }
     }
 
     public enum StartCommandFlags
@@ -388,8 +359,6 @@ namespace Android.App
         public Dialog(Android.Content.Context context, int themeResId) : this(context) { }
 
         public event EventHandler DismissEvent;
-        public event EventHandler CancelEvent;
-        public event EventHandler ShowEvent;
 
         public Android.Content.Context Context { get; }
         public Window Window { get; }
@@ -417,21 +386,14 @@ namespace Android.App
 
         public virtual void Show() => DeviceHost.Current?.ShowDialog(this);
         public virtual void Dismiss() => DeviceHost.Current?.DismissDialog(this);
-        public void Hide() => Dismiss();
 
         public void Cancel()
         {
             var host = DeviceHost.Current;
             if (host == null || !IsShowing) return;
-            host.Looper.Post(() =>
-            {
-                CancelEvent?.Invoke(this, EventArgs.Empty);
-                CancelHook?.Invoke(this);
-            });
+            host.Looper.Post(() => CancelHook?.Invoke(this));
             Dismiss();
         }
-
-        internal void RaiseShow() => ShowEvent?.Invoke(this, EventArgs.Empty);
 
         internal void RaiseDismiss()
         {
@@ -465,13 +427,7 @@ namespace Android.App
         public void SetView(View view) => customView = view;
         public void SetButton(string text, EventHandler<DialogClickEventArgs> handler) => SetButton((int)DialogButtonType.Positive, text, handler);
         public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) => SetButton((int)DialogButtonType.Negative, text, handler);
-        public void SetButton3(string text, EventHandler<DialogClickEventArgs> handler) => SetButton((int)DialogButtonType.Neutral, text, handler);
-        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[-1 - whichButton] = (text, handler);
-
-        public Button GetButton(int whichButton) =>
-            Window.Content?.FindViewById<Button>(ButtonViewId(whichButton));
-
-        static int ButtonViewId(int which) => 0x01020019 - 1 - which;
+        internal void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[-1 - whichButton] = (text, handler);
 
         /// <summary>Message, custom view and a row of real Buttons (neutral, negative, positive); a button posts its handler, then the dismiss.</summary>
         internal override void OnCreateContent()
@@ -488,7 +444,7 @@ namespace Android.App
             {
                 var (text, handler) = buttons[-1 - (int)which];
                 if (text == null) continue;
-                var b = new Button(Context) { Text = text, Id = ButtonViewId((int)which) };
+                var b = new Button(Context) { Text = text };
                 b.Click += (s, e) =>
                 {
                     var looper = DeviceHost.Current.Looper;
@@ -516,16 +472,11 @@ namespace Android.App
             }
 
             public Builder SetTitle(string title) => Step(d => d.SetTitle(title));
-            public Builder SetTitle(int titleId) => Step(d => d.SetTitle(titleId));
             public Builder SetMessage(string message) => Step(d => d.SetMessage(message));
-            public Builder SetMessage(int messageId) => Step(d => d.SetMessage(ResourceTable.Current.GetString(messageId)));
             public Builder SetView(View view) => Step(d => d.SetView(view));
-            public Builder SetView(int layoutResId) => Step(d => d.SetView(Inflater.Inflate(context, layoutResId)));
             public Builder SetCancelable(bool cancelable) => Step(d => d.SetCancelable(cancelable));
-            public Builder SetIcon(int iconId) => this;
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton((int)DialogButtonType.Positive, text, handler));
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton((int)DialogButtonType.Negative, text, handler));
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton((int)DialogButtonType.Neutral, text, handler));
 
             public AlertDialog Create()
             {
@@ -561,10 +512,7 @@ namespace Android.App
 
     public class DialogFragment : Java.Lang.Object, IHostedFragment
     {
-        public const int StyleNormal = 0;
-        public const int StyleNoTitle = 1;
         public const int StyleNoFrame = 2;
-        public const int StyleNoInput = 3;
 
         readonly FragmentState state = new FragmentState();
 
@@ -581,7 +529,6 @@ namespace Android.App
         public string Tag => state.Tag;
         public bool IsAdded => state.Added;
         public bool IsVisible => state.IsVisible;
-        public bool IsHidden => state.Hidden;
         public virtual bool UserVisibleHint { get; set; } = true;
         public Dialog Dialog => state.Dialog;
 
@@ -591,11 +538,9 @@ namespace Android.App
             set { state.Cancelable = value; state.Dialog?.SetCancelable(value); }
         }
 
-        public virtual void OnAttach(Android.Content.Context context) { }
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity);
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
-        public virtual void OnViewCreated(View view, Bundle savedInstanceState) { }
         public virtual void OnActivityCreated(Bundle savedInstanceState) { }
         public virtual void OnStart() => state.Dialog?.Show();
         public virtual void OnResume() { }
@@ -603,12 +548,10 @@ namespace Android.App
         public virtual void OnStop() { }
         public virtual void OnDestroyView() { }
         public virtual void OnDestroy() { }
-        public virtual void OnDetach() { }
         public virtual void OnCancel(IDialogInterface dialog) { }
         public virtual void OnDismiss(IDialogInterface dialog) { }
 
         public void SetStyle(int style, int theme) { }
-        public void SetCancelable(bool cancelable) => Cancelable = cancelable;
 
         public void Show(FragmentManager manager, string tag)
         {
@@ -617,13 +560,10 @@ namespace Android.App
         }
 
         public virtual void Dismiss() => Fragments.DismissDialog(this);
-        public void DismissAllowingStateLoss() => Dismiss();
 
-        void IHostedFragment.Attach(Android.Content.Context c) => OnAttach(c);
         void IHostedFragment.Create(Bundle b) => OnCreate(b);
         Dialog IHostedFragment.CreateDialog(Bundle b) => OnCreateDialog(b);
         View IHostedFragment.CreateView(LayoutInflater i, ViewGroup c, Bundle b) => OnCreateView(i, c, b);
-        void IHostedFragment.ViewCreated(View v, Bundle b) => OnViewCreated(v, b);
         void IHostedFragment.ActivityCreated(Bundle b) => OnActivityCreated(b);
         void IHostedFragment.Start() => OnStart();
         void IHostedFragment.Resume() => OnResume();
@@ -631,10 +571,8 @@ namespace Android.App
         void IHostedFragment.Stop() => OnStop();
         void IHostedFragment.DestroyView() => OnDestroyView();
         void IHostedFragment.Destroy() => OnDestroy();
-        void IHostedFragment.Detach() => OnDetach();
         void IHostedFragment.Cancel(IDialogInterface d) => OnCancel(d);
         void IHostedFragment.Dismissed(IDialogInterface d) => OnDismiss(d);
         void IHostedFragment.ActivityResult(int requestCode, int resultCode, Intent data) { }
-        void IHostedFragment.HiddenChanged(bool hidden) { }
     }
 }

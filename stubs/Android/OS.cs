@@ -94,17 +94,6 @@ namespace Android.OS
 
         public static Java.IO.File GetExternalStoragePublicDirectory(string type) => new Java.IO.File(System.IO.Path.Combine(DeviceFolders.ExternalStorage, type));
     }
-
-    public static class Build
-    {
-        public static string Model => "Handterminal (stand-in)";
-        public static string Manufacturer => "Stand-in";
-        public static class VERSION
-        {
-            public static int SdkInt => 28;
-            public static string Release => "9";
-        }
-    }
 }
 
 namespace Android.Provider

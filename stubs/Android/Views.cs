@@ -104,8 +104,6 @@ namespace Android.Views
         public KeyEventActions Action { get; }
         public Keycode KeyCode { get; }
         public string Characters { get; }
-        public int RepeatCount => 0;
-        public bool IsCanceled => false;
 
         public int UnicodeChar
         {
@@ -139,7 +137,6 @@ namespace Android.Views
             }
         }
 
-        public bool IsPrintingKey => UnicodeChar >= ' ';
         public override string ToString() => $"KeyEvent {{ action={Action}, keyCode={KeyCode}, characters={Characters} }}";
     }
 
@@ -152,20 +149,13 @@ namespace Android.Views
 
     public class MotionEvent : Java.Lang.Object
     {
-        public MotionEventActions Action { get; internal set; }
-    }
-
-    public enum MotionEventActions
-    {
-        Down = 0,
-        Up = 1,
+        internal MotionEvent() { }
     }
 
     public class View : Java.Lang.Object
     {
         bool focused;
         IOnKeyListener keyListener;
-        IOnClickListener clickListener;
 
         public View(Context context) { Context = context; }
 
@@ -174,11 +164,6 @@ namespace Android.Views
         public interface IOnKeyListener
         {
             bool OnKey(View v, [Android.Runtime.GeneratedEnum] Keycode keyCode, KeyEvent e);
-        }
-
-        public interface IOnClickListener
-        {
-            void OnClick(View v);
         }
 
         public class TouchEventArgs : EventArgs
@@ -198,7 +183,6 @@ namespace Android.Views
 
         public event EventHandler Click;
         public event EventHandler<TouchEventArgs> Touch;
-        public event EventHandler<KeyEventArgs> KeyPress;
 
         public Context Context { get; }
         public int Id { get; set; } = -1;
@@ -209,10 +193,7 @@ namespace Android.Views
         bool? focusable;
         public bool Focusable { get => focusable ?? DefaultFocusable; set => focusable = value; }
         internal virtual bool DefaultFocusable => false;
-        public bool Clickable { get; set; }
         public int Height { get; private set; }
-        public int Width { get; private set; }
-        public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public IBinder WindowToken => Window == null ? null : Window.Token;
 
         internal ViewGroup ParentGroup { get; set; }
@@ -220,7 +201,7 @@ namespace Android.Views
         internal Window Window => Root.OwnWindow;
         internal View Root { get { var v = this; while (v.ParentGroup != null) v = v.ParentGroup; return v; } }
         internal IOnKeyListener KeyListenerOfView => keyListener;
-        internal bool HasClickHandler => Click != null || clickListener != null;
+        internal bool HasClickHandler => Click != null;
 
         public bool IsFocused => focused;
         public virtual bool HasFocus => focused;
@@ -234,21 +215,15 @@ namespace Android.Views
             return true;
         }
 
-        public void ClearFocus() => focused = false;
-
         public T FindViewById<T>(int id) where T : View => (T)Tree().FirstOrDefault(v => v.Id == id);
 
         internal virtual IEnumerable<View> Tree() { yield return this; }
 
         public void SetOnKeyListener(IOnKeyListener l) => keyListener = l;
-        public void SetOnClickListener(IOnClickListener l) => clickListener = l;
         public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
         public void SetBackgroundResource(int resid) => Background = new Drawable(ResourceTable.Current.Name(resid, "drawable"));
         public void SetPadding(int left, int top, int right, int bottom) { }
-        public void SetMinimumHeight(int minHeight) { }
         public void Invalidate() { }
-        public void PostInvalidate() { }
-        public void RequestLayout() { }
         protected virtual void OnDraw(Canvas canvas) { }
 
         public bool Post(Action action)
@@ -263,7 +238,6 @@ namespace Android.Views
         {
             if (!Enabled) return false;
             bool had = HasClickHandler;
-            clickListener?.OnClick(this);
             Click?.Invoke(this, EventArgs.Empty);
             return had;
         }
@@ -272,9 +246,8 @@ namespace Android.Views
         {
             var h = Touch;
             if (h == null) return false;
-            var args = new TouchEventArgs(false, new MotionEvent { Action = MotionEventActions.Down });
+            var args = new TouchEventArgs(true, new MotionEvent());
             h(this, args);
-            h(this, new TouchEventArgs(false, new MotionEvent { Action = MotionEventActions.Up }));
             return args.Handled;
         }
 
@@ -284,13 +257,6 @@ namespace Android.Views
         internal bool DispatchKey(KeyEvent e)
         {
             if (keyListener != null && Enabled && keyListener.OnKey(this, e.KeyCode, e)) return true;
-            var kp = KeyPress;
-            if (kp != null && Enabled)
-            {
-                var args = new KeyEventArgs(true, e.KeyCode, e);
-                kp(this, args);
-                if (args.Handled) return true;
-            }
             return OnKeyEvent(e);
         }
     }
@@ -305,12 +271,7 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
-
-            public LayoutParams(int width, int height) { Width = width; Height = height; }
-            public int Width { get; set; }
-            public int Height { get; set; }
         }
 
         public int ChildCount => children.Count;
@@ -328,12 +289,6 @@ namespace Android.Views
             else children.Insert(index, child);
             child.ParentGroup = this;
             OnChildAdded(child);
-        }
-
-        public void AddView(View child, LayoutParams layoutParams)
-        {
-            child.LayoutParameters = layoutParams;
-            AddView(child, -1);
         }
 
         internal virtual void OnChildAdded(View child) { }
@@ -393,16 +348,6 @@ namespace Android.Views
         public void SetLayout(int width, int height) { }
         public bool RequestFeature(WindowFeatures featureId) => true;
         public void SetBackgroundDrawable(Drawable drawable) { }
-        public void AddFlags(WindowManagerFlags flags) { }
-        public void ClearFlags(WindowManagerFlags flags) { }
-        public void SetGravity(GravityFlags gravity) { }
-    }
-
-    [Flags]
-    public enum WindowManagerFlags
-    {
-        KeepScreenOn = 0x80,
-        Fullscreen = 0x400,
     }
 
     public class LayoutInflater : Java.Lang.Object
@@ -434,44 +379,24 @@ namespace Android.Views
         IMenuItem Add(int groupId, int itemId, int order, int titleRes);
         IMenuItem FindItem(int id);
         IMenuItem GetItem(int index);
-        int Size();
-        void Clear();
-        void RemoveItem(int id);
-        bool HasVisibleItems { get; }
     }
 
     public interface IMenuItem
     {
         int ItemId { get; }
-        int GroupId { get; }
-        string TitleFormatted { get; }
         bool IsEnabled { get; }
         bool IsVisible { get; }
-        bool IsChecked { get; }
         IMenuItem SetTitle(string title);
         IMenuItem SetTitle(int title);
         IMenuItem SetEnabled(bool enabled);
         IMenuItem SetVisible(bool visible);
-        IMenuItem SetChecked(bool isChecked);
-        IMenuItem SetCheckable(bool checkable);
         IMenuItem SetIcon(int iconRes);
-        IMenuItem SetIcon(Drawable icon);
-        IMenuItem SetShowAsAction(ShowAsAction actionEnum);
         IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener menuItemClickListener);
     }
 
     public interface IMenuItemOnMenuItemClickListener
     {
         bool OnMenuItemClick(IMenuItem item);
-    }
-
-    [Flags]
-    public enum ShowAsAction
-    {
-        Never = 0,
-        IfRoom = 1,
-        Always = 2,
-        WithText = 4,
     }
 
     public class MenuInflater : Java.Lang.Object
@@ -498,10 +423,6 @@ namespace Android.Views
 
         public IMenuItem FindItem(int id) => Items.FirstOrDefault(i => i.ItemId == id);
         public IMenuItem GetItem(int index) => Items[index];
-        public int Size() => Items.Count;
-        public void Clear() => Items.Clear();
-        public void RemoveItem(int id) => Items.RemoveAll(i => i.ItemId == id);
-        public bool HasVisibleItems => Items.Any(i => i.IsVisible);
     }
 
     internal sealed class MenuItem : Java.Lang.Object, IMenuItem
@@ -513,8 +434,6 @@ namespace Android.Views
         public string TitleFormatted { get; private set; }
         public bool IsEnabled { get; private set; } = true;
         public bool IsVisible { get; private set; } = true;
-        public bool IsChecked { get; private set; }
-        public bool IsCheckable { get; private set; }
         public string Icon { get; private set; }
         public IMenuItemOnMenuItemClickListener Listener { get; private set; }
 
@@ -522,12 +441,8 @@ namespace Android.Views
         public IMenuItem SetTitle(int title) { TitleFormatted = ResourceTable.Current.GetString(title); return this; }
         public IMenuItem SetEnabled(bool enabled) { IsEnabled = enabled; return this; }
         public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
-        public IMenuItem SetChecked(bool isChecked) { IsChecked = isChecked; return this; }
-        public IMenuItem SetCheckable(bool checkable) { IsCheckable = checkable; return this; }
         public IMenuItem SetIcon(int iconRes) { Icon = ResourceTable.Current.Name(iconRes, "drawable"); return this; }
-        public IMenuItem SetIcon(Drawable icon) { Icon = icon?.Name; return this; }
         internal void SetIconName(string name) => Icon = name;
-        public IMenuItem SetShowAsAction(ShowAsAction actionEnum) => this;
         public IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener l) { Listener = l; return this; }
         public override string ToString() => TitleFormatted;
     }
@@ -554,6 +469,5 @@ namespace Android.Views.InputMethods
 
         public bool ShowSoftInput(View view, ShowFlags flags) => view != null;
         public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags) => windowToken != null;
-        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) { }
     }
 }

@@ -30,16 +30,12 @@ namespace Android.Widget
         public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
         public static Toast MakeText(Context context, int resId, ToastLength duration) => new Toast(ResourceTable.Current.GetString(resId));
 
-        public void SetText(string s) => text = s;
-
         public void Show()
         {
             var host = DeviceHost.Current;
             if (host != null) host.Toast(text);
             else Console.WriteLine("Toast: " + text);
         }
-
-        public void Cancel() { }
     }
 
     internal sealed class TextKeyListener : Java.Lang.Object, IKeyListener
@@ -74,16 +70,12 @@ namespace Android.Widget
         internal bool SingleLine { get; set; }
         internal int Lines { get; set; }
 
-        public void SetText(string s, BufferType type) => Text = s;
         public void SetSingleLine(bool singleLine) => SingleLine = singleLine;
         public void SetSingleLine() => SingleLine = true;
         public void SetLines(int lines) => Lines = lines;
-        public void SetMaxLines(int maxLines) { }
         public void SetHeight(int pixels) { }
         public void SetWidth(int pixels) { }
         public void SetTextColor(Color color) { }
-        public void SetHintTextColor(Color color) { }
-        public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
 
         public int GetLineBounds(int line, Rect bounds)
         {
@@ -111,20 +103,6 @@ namespace Android.Widget
         internal virtual void OnTextReplaced(int cursor) { }
     }
 
-    public enum BufferType
-    {
-        Normal = 0,
-        Spannable = 1,
-        Editable = 2,
-    }
-
-    public enum ComplexUnitType
-    {
-        Px = 0,
-        Dip = 1,
-        Sp = 2,
-    }
-
     public class EditText : TextView
     {
         int selStart, selEnd;
@@ -148,8 +126,6 @@ namespace Android.Widget
             selStart = start;
             selEnd = stop;
         }
-
-        public void SelectAll() => SetSelection(0, Text.Length);
 
         // setText puts the cursor at the start, as on Android; typing moves it after the inserted text.
         internal override void OnTextReplaced(int cursor) => selStart = selEnd = cursor;
@@ -253,12 +229,6 @@ namespace Android.Widget
         public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
-    public class Switch : CompoundButton
-    {
-        public Switch(Context context) : base(context) { }
-        public Switch(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
     public class RadioButton : CompoundButton
     {
         public RadioButton(Context context) : base(context) { }
@@ -279,23 +249,12 @@ namespace Android.Widget
 
         public void SetImageBitmap(Bitmap bm) => Image = bm == null ? null : $"bilde {bm.Width}x{bm.Height}";
         public void SetImageResource(int resId) => Image = ResourceTable.Current.Name(resId, "drawable");
-        public void SetImageDrawable(Drawable drawable) => Image = drawable?.Name;
     }
 
     public class ImageButton : ImageView
     {
         public ImageButton(Context context) : base(context) { }
         public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
-    public class ProgressBar : View
-    {
-        public ProgressBar(Context context) : base(context) { }
-        public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public int Progress { get; set; }
-        public int Max { get; set; } = 100;
-        public bool Indeterminate { get; set; }
     }
 
     public class LinearLayout : ViewGroup
@@ -318,31 +277,10 @@ namespace Android.Widget
         public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
-    public class RelativeLayout : ViewGroup
-    {
-        public RelativeLayout(Context context) : base(context) { }
-        public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-    }
-
     public class ScrollView : FrameLayout
     {
         public ScrollView(Context context) : base(context) { }
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public void ScrollTo(int x, int y) { }
-        public bool FullScroll(FocusSearchDirection direction) => true;
-    }
-
-    public enum FocusSearchDirection
-    {
-        Up = 33,
-        Down = 130,
-    }
-
-    public class HorizontalScrollView : FrameLayout
-    {
-        public HorizontalScrollView(Context context) : base(context) { }
-        public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public class TableLayout : LinearLayout
@@ -351,7 +289,6 @@ namespace Android.Widget
         public TableLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public void SetColumnShrinkable(int columnIndex, bool isShrinkable) { }
-        public void SetColumnStretchable(int columnIndex, bool isStretchable) { }
     }
 
     public class TableRow : LinearLayout
@@ -420,16 +357,6 @@ namespace Android.Widget
         public DatePicker(Context context) : base(context) { }
         public DatePicker(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
-        public class DateChangedEventArgs : EventArgs
-        {
-            public DateChangedEventArgs(int year, int monthOfYear, int dayOfMonth) { Year = year; MonthOfYear = monthOfYear; DayOfMonth = dayOfMonth; }
-            public int Year { get; }
-            public int MonthOfYear { get; }
-            public int DayOfMonth { get; }
-        }
-
-        public event EventHandler<DateChangedEventArgs> DateChanged;
-
         /// <summary>The picked date; the time of day is dropped, as the picker holds a date only.</summary>
         public DateTime DateTime
         {
@@ -437,19 +364,7 @@ namespace Android.Widget
             set => UpdateDate(value.Year, value.Month - 1, value.Day);
         }
 
-        public int Year => date.Year;
-        public int Month => date.Month - 1;
-        public int DayOfMonth => date.Day;
-        public long MinDate { get; set; }
-        public long MaxDate { get; set; }
-
-        public void UpdateDate(int year, int month, int dayOfMonth)
-        {
-            var d = new DateTime(year, month + 1, dayOfMonth);
-            if (d == date) return;
-            date = d;
-            DateChanged?.Invoke(this, new DateChangedEventArgs(year, month, dayOfMonth));
-        }
+        public void UpdateDate(int year, int month, int dayOfMonth) => date = new DateTime(year, month + 1, dayOfMonth);
     }
 
     public interface IAdapter
@@ -476,11 +391,8 @@ namespace Android.Widget
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) => GetView(position, convertView, parent);
-        public virtual bool HasStableIds => false;
-        public virtual bool IsEmpty => Count == 0;
 
         public virtual void NotifyDataSetChanged() => Changed?.Invoke();
-        public virtual void NotifyDataSetInvalidated() => Changed?.Invoke();
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -507,20 +419,7 @@ namespace Android.Widget
             public long Id { get; }
         }
 
-        public class ItemLongClickEventArgs : ItemClickEventArgs
-        {
-            public ItemLongClickEventArgs(bool handled, AdapterView parent, View view, int position, long id) : base(parent, view, position, id) { Handled = handled; }
-            public bool Handled { get; set; }
-        }
-
-        public class ItemSelectedEventArgs : ItemClickEventArgs
-        {
-            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id) { }
-        }
-
         public event EventHandler<ItemClickEventArgs> ItemClick;
-        public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
-        public event EventHandler<ItemSelectedEventArgs> ItemSelected;
 
         internal abstract IAdapter RawAdapter { get; }
         List<View> rows;
@@ -529,7 +428,6 @@ namespace Android.Widget
         public virtual int FirstVisiblePosition => 0;
         public virtual int SelectedItemPosition { get; protected set; } = InvalidPosition;
         public Java.Lang.Object SelectedItem => SelectedItemPosition >= 0 && SelectedItemPosition < Count ? GetItemAtPosition(SelectedItemPosition) : null;
-        public long SelectedItemId => SelectedItemPosition >= 0 && SelectedItemPosition < Count ? RawAdapter.GetItemId(SelectedItemPosition) : long.MinValue;
 
         public Java.Lang.Object GetItemAtPosition(int position) => RawAdapter?.GetItem(position);
         public long GetItemIdAtPosition(int position) => RawAdapter?.GetItemId(position) ?? long.MinValue;
@@ -563,11 +461,6 @@ namespace Android.Widget
             return h != null;
         }
 
-        internal void RaiseItemSelected(int position)
-        {
-            if (position < 0 || position >= Count) return;
-            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, position < (rows?.Count ?? 0) ? rows[position] : null, position, RawAdapter.GetItemId(position)));
-        }
     }
 
     public enum ChoiceMode
@@ -588,15 +481,7 @@ namespace Android.Widget
         public ChoiceMode ChoiceMode { get; set; }
         public int CheckedItemPosition => ChoiceMode == ChoiceMode.Single ? checkedPosition : InvalidPosition;
 
-        public void SetItemChecked(int position, bool value)
-        {
-            if (ChoiceMode == ChoiceMode.None) return;
-            if (value) checkedPosition = position;
-            else if (checkedPosition == position) checkedPosition = InvalidPosition;
-        }
-
-        public bool IsItemChecked(int position) => ChoiceMode != ChoiceMode.None && checkedPosition == position;
-        public void ClearChoices() => checkedPosition = InvalidPosition;
+        internal void ClearChoices() => checkedPosition = InvalidPosition;
 
         internal override void DataChanged()
         {
@@ -634,23 +519,6 @@ namespace Android.Widget
         internal override IAdapter RawAdapter => adapter;
     }
 
-    public class GridView : AbsListView
-    {
-        IListAdapter adapter;
-
-        public GridView(Context context) : base(context) { }
-        public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public IListAdapter Adapter
-        {
-            get => adapter;
-            set { AdapterChanged(adapter, value); adapter = value; }
-        }
-
-        public int NumColumns { get; set; } = 1;
-        internal override IAdapter RawAdapter => adapter;
-    }
-
     public abstract class AbsSpinner : AdapterView
     {
         ISpinnerAdapter adapter;
@@ -658,7 +526,7 @@ namespace Android.Widget
         protected AbsSpinner(Context context) : base(context) { }
         protected AbsSpinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
-        /// <summary>Setting an adapter selects its first row and (later, on the looper) raises ItemSelected, as on Android.</summary>
+        /// <summary>Setting an adapter selects its first row, as on Android.</summary>
         public ISpinnerAdapter Adapter
         {
             get => adapter;
@@ -667,7 +535,6 @@ namespace Android.Widget
                 AdapterChanged(adapter, value);
                 adapter = value;
                 SelectedItemPosition = Count > 0 ? 0 : InvalidPosition;
-                PostSelected();
             }
         }
 
@@ -675,18 +542,7 @@ namespace Android.Widget
 
         public override void SetSelection(int position)
         {
-            if (position == SelectedItemPosition || position < 0 || position >= Count) return;
-            SelectedItemPosition = position;
-            PostSelected();
-        }
-
-        public void SetSelection(int position, bool animate) => SetSelection(position);
-
-        void PostSelected()
-        {
-            int pos = SelectedItemPosition;
-            if (pos < 0) return;
-            Post(() => { if (SelectedItemPosition == pos) RaiseItemSelected(pos); });
+            if (position >= 0 && position < Count) SelectedItemPosition = position;
         }
     }
 
@@ -716,7 +572,6 @@ namespace Android.Widget
         }
 
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
-        public event EventHandler NavigationClick;
 
         IOnMenuItemClickListener listener;
 
@@ -729,10 +584,6 @@ namespace Android.Widget
         public void SetSubtitle(int resId) => Subtitle = ResourceTable.Current.GetString(resId);
         public void InflateMenu(int resId) => Inflater.InflateMenu(resId, menu);
         public void SetOnMenuItemClickListener(IOnMenuItemClickListener l) => listener = l;
-        public void SetNavigationIcon(int resId) { }
-        public void SetLogo(int resId) { }
-        public void SetTitleTextColor(Color color) { }
-        public void SetSubtitleTextColor(Color color) { }
 
         internal bool RaiseMenuItemClick(IMenuItem item)
         {
@@ -751,13 +602,7 @@ namespace Android.Widget
     public class PopupMenu : Java.Lang.Object
     {
         readonly Menu menu = new Menu();
-        readonly Context context;
-
-        public PopupMenu(Context context, View anchor)
-        {
-            this.context = context;
-            Anchor = anchor;
-        }
+        public PopupMenu(Context context, View anchor) { Anchor = anchor; }
 
         public class MenuItemClickEventArgs : EventArgs
         {
@@ -783,7 +628,6 @@ namespace Android.Widget
         IOnMenuItemClickListener listener;
 
         public IMenu Menu => menu;
-        public MenuInflater MenuInflater => new MenuInflater(context);
         internal Menu OwnMenu => menu;
         internal View Anchor { get; }
 

@@ -97,7 +97,7 @@ namespace no.telsavia.handterminal.BackgroundService
             simpleProduct.ProductNo = product.ProductNo;
             simpleProduct.LastSyncronized = DateTime.Now.ToString();
             simpleProduct.IsNoDiscountProduct = product.IsNoDiscountProduct != null && false != (bool)product.IsNoDiscountProduct ? "Ja" : "Nei";
-            simpleProduct.IndicativePrice = product.IndicativePrice ?? false;
+            simpleProduct.IndicativePrice = product.IndicativePrice ?? 0m;
         }
     }
 }

@@ -1,7 +1,7 @@
 using Android.App;
 using Android.Content;
 using BusinessLibrary;
-using static no.telsavia.handterminal.Broadcast.Event;
+using no.telsavia.handterminal.Broadcast.Event;
 
 namespace no.telsavia.handterminal.Broadcast
 {

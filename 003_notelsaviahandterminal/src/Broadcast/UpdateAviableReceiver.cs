@@ -1,6 +1,6 @@
 using Android.App;
 using Android.Content;
-using static no.telsavia.handterminal.Broadcast.Event;
+using no.telsavia.handterminal.Broadcast.Event;
 namespace no.telsavia.handterminal.Broadcast
 {
     [BroadcastReceiver(Enabled = true, Exported = false)]

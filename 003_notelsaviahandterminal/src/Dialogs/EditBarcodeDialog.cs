@@ -12,6 +12,7 @@ using Android.Runtime;
 using BusinessLibrary.Common;
 using System.Linq;
 using DTOLibrary;
+using no.telsavia.handterminal.ProductSearch;
 
 namespace no.telsavia.handterminal.Dialogs
 {
@@ -84,7 +85,7 @@ namespace no.telsavia.handterminal.Dialogs
 
                 var o = listView.GetItemAtPosition(listView.CheckedItemPosition);
 
-                var barcode = ObjectHelper.Cast<HandterminalBarcodeDTO>(o);
+                var barcode = o.Cast<HandterminalBarcodeDTO>();
                 if (barcode != null)
                 {
                     var myAlertDialogBuilder = new Android.App.AlertDialog.Builder(Activity);

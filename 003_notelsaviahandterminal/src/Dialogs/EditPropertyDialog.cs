@@ -11,7 +11,6 @@ using Android.Widget;
 using BusinessLibrary;
 using DTOLibrary;
 using no.telsavia.handterminal.Adapters;
-using no.telsavia.handterminal.Base;
 using no.telsavia.handterminal.BaseActivity;
 using no.telsavia.handterminal.Components;
 using no.telsavia.handterminal.TsLibrary.Enum;

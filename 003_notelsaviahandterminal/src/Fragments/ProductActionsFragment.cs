@@ -22,6 +22,8 @@ namespace no.telsavia.handterminal.Fragments
             View view = inflater.Inflate(Resource.Layout.LayoutProductActions, container, false);
             view.FindViewById<LinearLayout>(Resource.Id.action_print).Click += ProductActionsFragment_Click;
             view.FindViewById<LinearLayout>(Resource.Id.action_editproperty).Click += ProductActionsFragment_Click;
+            view.FindViewById<LinearLayout>(Resource.Id.action_campaign).Click += ProductActionsFragment_Click;
+            view.FindViewById<LinearLayout>(Resource.Id.action_editbarcode).Click += ProductActionsFragment_Click;
 
             return view;
         }

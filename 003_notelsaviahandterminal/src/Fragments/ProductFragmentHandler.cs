@@ -6,18 +6,13 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using BusinessLibrary;
-using BusinessLibrary.Product;
-using BusinessLibrary.REST.Product;
 using DTOLibrary;
 using DTOLibrary.Campaign;
 using DTOLibrary.Settings;
-using DTOLibrary.Stores;
 using no.telsavia.handterminal.Adapters;
 using no.telsavia.handterminal.BackgroundService;
 using no.telsavia.handterminal.Dialogs;
 using no.telsavia.handterminal.PrintDialog;
-using BusinessLibrary.Service;
-using no.telsavia.handterminal.SharedObjects;
 
 namespace no.telsavia.handterminal.Fragments
 {

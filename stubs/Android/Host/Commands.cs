@@ -236,7 +236,7 @@ namespace Android.Host
         string Menu(string idName)
         {
             if (string.IsNullOrEmpty(idName)) return "Mangler menyvalg";
-            bool Matches(IMenuItem i) => i.IsVisible && (Resources.Name(i.ItemId) == idName || i.ItemId.ToString() == idName || string.Equals(i.TitleFormatted, idName, StringComparison.OrdinalIgnoreCase));
+            bool Matches(Android.Views.MenuItem i) => i.IsVisible && (Resources.Name(i.ItemId) == idName || i.ItemId.ToString() == idName || string.Equals(i.TitleFormatted, idName, StringComparison.OrdinalIgnoreCase));
             if (popup != null)
             {
                 var p = popup;
@@ -305,7 +305,7 @@ namespace Android.Host
         }
 
         string Items(Android.Views.Menu menu) => string.Join(" | ", menu.Items.Where(i => i.IsVisible).Select(i =>
-            $"[{Resources.Name(i.ItemId) ?? i.ItemId.ToString()}] {i.TitleFormatted}{(i.IsEnabled ? "" : " (disabled)")}{(i.IsChecked ? " (checked)" : "")}"));
+            $"[{Resources.Name(i.ItemId) ?? i.ItemId.ToString()}] {i.TitleFormatted}{(i.IsEnabled ? "" : " (disabled)")}"));
 
         void RenderView(StringBuilder sb, View v, int depth, Toolbar actionBarToolbar)
         {
@@ -333,7 +333,7 @@ namespace Android.Host
         string Describe(View v)
         {
             var sb = new StringBuilder(v.GetType().Name);
-            if (v.Id != -1) sb.Append(" #").Append(Resources.Name(v.Id) ?? v.Id.ToString());
+            if (v.Id != -1 && Resources.Name(v.Id) is string idName) sb.Append(" #").Append(idName);
             if (v.Tag != null) sb.Append(" tag=").Append(v.Tag);
             switch (v)
             {
@@ -353,9 +353,6 @@ namespace Android.Host
                     break;
                 case Toolbar tb:
                     if (!string.IsNullOrEmpty(tb.Title)) sb.Append(" \"").Append(Flat(tb.Title)).Append('"');
-                    break;
-                case ProgressBar pb:
-                    if (!pb.Indeterminate) sb.Append(' ').Append(pb.Progress).Append('/').Append(pb.Max);
                     break;
                 default:
                     if (v is LinearLayout && v.Background?.Name != null && v.HasClickHandler) sb.Append(" (").Append(v.Background.Name).Append(')');

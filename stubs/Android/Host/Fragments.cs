@@ -15,11 +15,9 @@ namespace Android.Host
     internal interface IHostedFragment
     {
         FragmentState State { get; }
-        void Attach(Context c);
         void Create(Bundle b);
         Dialog CreateDialog(Bundle b);
         View CreateView(LayoutInflater i, ViewGroup c, Bundle b);
-        void ViewCreated(View v, Bundle b);
         void ActivityCreated(Bundle b);
         void Start();
         void Resume();
@@ -27,11 +25,9 @@ namespace Android.Host
         void Stop();
         void DestroyView();
         void Destroy();
-        void Detach();
         void Cancel(IDialogInterface d);
         void Dismissed(IDialogInterface d);
         void ActivityResult(int requestCode, int resultCode, Intent data);
-        void HiddenChanged(bool hidden);
     }
 
     internal sealed class FragmentState
@@ -65,7 +61,6 @@ namespace Android.Host
             s.Added = true;
             s.Dismissed = false;
             lock (attached) attached.Add(f);
-            f.Attach(activity);
             f.Create(null);
         }
 
@@ -106,11 +101,7 @@ namespace Android.Host
                 d.CancelHook = dd => f.Cancel(dd);
                 var view = f.CreateView(new LayoutInflater(activity), null, null);
                 s.View = view;
-                if (view != null)
-                {
-                    d.SetContentView(view);
-                    f.ViewCreated(view, null);
-                }
+                if (view != null) d.SetContentView(view);
                 f.ActivityCreated(null);
                 if (s.Dismissed)
                 {
@@ -151,7 +142,6 @@ namespace Android.Host
                 s.View.ParentGroup?.RemoveView(s.View);
             }
             f.Destroy();
-            f.Detach();
             s.Added = false;
             if (f is Fragment sf) (s.Activity as AndroidX.Fragment.App.FragmentActivity)?.SupportFragmentManager.Added.Remove(sf);
             lock (attached) attached.Remove(f);
@@ -226,7 +216,6 @@ namespace Android.Host
                             if (f.State.Hidden == hide) break;
                             f.State.Hidden = hide;
                             if (f.State.View != null) f.State.View.Visibility = hide ? ViewStates.Gone : ViewStates.Visible;
-                            hf.HiddenChanged(hide);
                             break;
                     }
                 }
@@ -256,7 +245,6 @@ namespace Android.Host
             {
                 if (s.Hidden) view.Visibility = ViewStates.Gone;
                 containerView?.AddView(view);
-                hf.ViewCreated(view, null);
             }
             hf.ActivityCreated(null);
             CatchUp(hf);

@@ -121,8 +121,6 @@ namespace Android.Host
                 var mi = menu.Add(groupId, id == null ? 0 : table.IdFor(id), 0, table.Text(Attr(item, "title")) ?? "");
                 if (Attr(item, "enabled") == "false") mi.SetEnabled(false);
                 if (Attr(item, "visible") == "false") mi.SetVisible(false);
-                if (Attr(item, "checkable") == "true") mi.SetCheckable(true);
-                if (Attr(item, "checked") == "true") mi.SetChecked(true);
                 if (Attr(item, "icon") is string icon) ((Android.Views.MenuItem)mi).SetIconName(icon.Substring(icon.IndexOf('/') + 1));
             }
         }
@@ -160,7 +158,6 @@ namespace Android.Host
             var fit = this["focusableInTouchMode"];
             if (f == "false" || fit == "false") v.Focusable = false;
             else if (f == "true" || fit == "true") v.Focusable = true;
-            if (this["clickable"] == "true") v.Clickable = true;
             if (this["background"] is string bg && bg.StartsWith("@drawable/")) v.SetBackgroundResource(table.Id("drawable", bg.Substring(10)) ?? 0);
             if (v is TextView tv)
             {

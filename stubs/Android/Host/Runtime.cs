@@ -192,6 +192,9 @@ namespace Android.Host
             if (a.State == ActivityState.Paused || a.State == ActivityState.Started) Stop(a);
             lock (dialogs) dialogs.RemoveAll(d => { if (d.Owner != a) return false; d.IsShowing = false; return true; });
             Fragments.Dispatch(a, ActivityState.Destroyed);
+            lock (receivers)
+                if (receivers.RemoveAll(r => r.Context == a) > 0)
+                    WriteLog(LogPriority.Error, "ActivityThread", $"Activity {a.GetType().FullName} has leaked IntentReceiver that was originally registered here. Are you missing a call to unregisterReceiver()?");
             a.State = ActivityState.Destroyed;
             a.IsFinishing = true;
             lock (stack) stack.Remove(a);

@@ -1,4 +1,3 @@
-using System.Web.Services;
 
 namespace no.telsavia.handterminal.no.telsavia.tjenester2
 {
