@@ -299,7 +299,7 @@ namespace no.telsavia.handterminal
             // start, the subtitle falls back to a fixed first-start text.
             try
             {
-                ActionBar.Subtitle = AndroidContext.GetInstance().Settings.StoreName;
+                ActionBar.Subtitle = AndroidContext.GetInstance().Settings.StoreName ?? "Første oppstart!";
             }
             catch (Exception ex)
             {

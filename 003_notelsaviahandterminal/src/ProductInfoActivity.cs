@@ -154,9 +154,9 @@ namespace no.telsavia.handterminal
 
         public override bool DispatchKeyEvent(KeyEvent e)
         {
-            // Only key-down events are checked for barcodes. All others go straight to the base
-            // class.
-            if(e.Action != KeyEventActions.Down)
+            // A scan arrives as one Multiple event holding the whole barcode, so only those are
+            // checked for barcodes. All others go straight to the base class.
+            if(e.Action != KeyEventActions.Multiple)
             {
                 return base.DispatchKeyEvent(e);
             }

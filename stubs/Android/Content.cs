@@ -56,18 +56,13 @@ namespace Android.Content
     {
         public ComponentName(Type type) { Type = type; }
         public Type Type { get; }
-        public string ClassName => Type?.FullName;
     }
 
     [Flags]
     public enum ActivityFlags
     {
         GrantReadUriPermission = 0x1,
-        GrantWriteUriPermission = 0x2,
-        NoHistory = 0x40000000,
-        SingleTop = 0x20000000,
         NewTask = 0x10000000,
-        ClearTop = 0x4000000,
         BroughtToFront = 0x400000,
         ClearTask = 0x8000,
     }
@@ -77,15 +72,11 @@ namespace Android.Content
         public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionInstallPackage = "android.intent.action.INSTALL_PACKAGE";
-        public const string ActionMain = "android.intent.action.MAIN";
-        public const string ExtraNotUnknownSource = "android.intent.extra.NOT_UNKNOWN_SOURCE";
 
         readonly Dictionary<string, object> extras = new Dictionary<string, object>();
 
-        public Intent() { }
         public Intent(string action) { Action = action; }
         public Intent(Context packageContext, Type type) { Component = type; }
-        public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
 
         public string Action { get; set; }
         public Type Component { get; private set; }
@@ -93,24 +84,18 @@ namespace Android.Content
         public string Type { get; private set; }
         public ActivityFlags Flags { get; private set; }
 
-        public Intent SetAction(string action) { Action = action; return this; }
-        public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
         public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 
         public Intent PutExtra(string name, string value) { extras[name] = value; return this; }
         public Intent PutExtra(string name, int value) { extras[name] = value; return this; }
-        public Intent PutExtra(string name, long value) { extras[name] = value; return this; }
         public Intent PutExtra(string name, bool value) { extras[name] = value; return this; }
-        public Intent PutExtra(string name, double value) { extras[name] = value; return this; }
 
         public bool HasExtra(string name) => extras.ContainsKey(name);
         public string GetStringExtra(string name) => extras.TryGetValue(name, out var v) ? v as string : null;
         public int GetIntExtra(string name, int defaultValue) => extras.TryGetValue(name, out var v) && v is int i ? i : defaultValue;
-        public long GetLongExtra(string name, long defaultValue) => extras.TryGetValue(name, out var v) && v is long l ? l : v is int i ? i : defaultValue;
         public bool GetBooleanExtra(string name, bool defaultValue) => extras.TryGetValue(name, out var v) && v is bool b ? b : defaultValue;
-        public double GetDoubleExtra(string name, double defaultValue) => extras.TryGetValue(name, out var v) && v is double d ? d : defaultValue;
 
         public override string ToString() => $"Intent {{ act={Action} cmp={Component?.FullName} dat={Data} }}";
     }
@@ -119,11 +104,9 @@ namespace Android.Content
     {
         readonly List<string> actions = new List<string>();
 
-        public IntentFilter() { }
         public IntentFilter(string action) { actions.Add(action); }
 
         public void AddAction(string action) => actions.Add(action);
-        public bool HasAction(string action) => actions.Contains(action);
         internal IReadOnlyList<string> Actions => actions;
     }
 
@@ -137,9 +120,6 @@ namespace Android.Content
     {
         public bool Enabled { get; set; } = true;
         public bool Exported { get; set; }
-        public string Name { get; set; }
-        public string Label { get; set; }
-        public string Permission { get; set; }
     }
 
     public interface IDialogInterface
@@ -173,9 +153,6 @@ namespace Android.Content.PM
     public enum PackageInfoFlags
     {
         Activities = 0x1,
-        Receivers = 0x2,
-        Services = 0x4,
-        MetaData = 0x80,
     }
 
     public enum Permission
@@ -186,8 +163,6 @@ namespace Android.Content.PM
 
     public enum ScreenOrientation
     {
-        Unspecified = -1,
-        Landscape = 0,
         Portrait = 1,
     }
 
@@ -241,6 +216,5 @@ namespace Android.Content.Res
 
         public string GetString(int id) => ResourceTable.Current.GetString(id) ?? throw new NotFoundException("String resource ID #0x" + id.ToString("x"));
 
-        public Drawable GetDrawable(int id) => new Drawable(ResourceTable.Current.Name(id));
     }
 }

@@ -11,8 +11,6 @@ namespace Android.Graphics
 
         public int Width { get; }
         public int Height { get; }
-        public bool IsRecycled { get; private set; }
-        public int ByteCount => Width * Height * 4;
 
         public sealed class CompressFormat : Java.Lang.Object
         {
@@ -20,7 +18,6 @@ namespace Android.Graphics
             readonly string name;
             public static readonly CompressFormat Jpeg = new CompressFormat("JPEG");
             public static readonly CompressFormat Png = new CompressFormat("PNG");
-            public static readonly CompressFormat Webp = new CompressFormat("WEBP");
             public override string ToString() => name;
         }
 
@@ -39,7 +36,7 @@ namespace Android.Graphics
             return true;
         }
 
-        public void Recycle() => IsRecycled = true;
+        public void Recycle() { }
     }
 
     public static class BitmapFactory
@@ -92,8 +89,6 @@ namespace Android.Graphics
     {
         internal float Degrees { get; private set; }
         public bool PostRotate(float degrees) { Degrees = (Degrees + degrees) % 360; return true; }
-        public bool PreRotate(float degrees) => PostRotate(degrees);
-        public void SetRotate(float degrees) => Degrees = degrees % 360;
     }
 
     public struct Color
@@ -101,17 +96,12 @@ namespace Android.Graphics
         readonly int argb;
 
         public Color(int argb) { this.argb = argb; }
-        public Color(byte r, byte g, byte b, byte a = 255) { argb = (a << 24) | (r << 16) | (g << 8) | b; }
 
-        public byte A => (byte)(argb >> 24);
         public byte R => (byte)(argb >> 16);
         public byte G => (byte)(argb >> 8);
         public byte B => (byte)argb;
-        public int ToArgb() => argb;
 
         public static Color Transparent => new Color(0);
-        public static Color Black => new Color(unchecked((int)0xFF000000));
-        public static Color White => new Color(unchecked((int)0xFFFFFFFF));
 
         public static Color ParseColor(string colorString)
         {
@@ -130,23 +120,17 @@ namespace Android.Graphics
         public sealed class Style : Java.Lang.Object
         {
             Style() { }
-            public static readonly Style Fill = new Style();
-            public static readonly Style Stroke = new Style();
             public static readonly Style FillAndStroke = new Style();
         }
 
         public void SetStyle(Style style) { }
         public void SetARGB(int a, int r, int g, int b) { }
-        public Color Color { get; set; }
-        public float StrokeWidth { get; set; }
     }
 
     public class Rect : Java.Lang.Object
     {
         public int Left { get; set; }
-        public int Top { get; set; }
         public int Right { get; set; }
-        public int Bottom { get; set; }
     }
 
     public class Canvas : Java.Lang.Object

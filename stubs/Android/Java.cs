@@ -27,15 +27,6 @@ namespace Java.Lang
     {
         string ToString();
     }
-
-    internal sealed class CharSequence : Object, ICharSequence
-    {
-        readonly string value;
-        public CharSequence(string value) { this.value = value ?? ""; }
-        public override string ToString() => value;
-        public System.Collections.Generic.IEnumerator<char> GetEnumerator() => value.GetEnumerator();
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => value.GetEnumerator();
-    }
 }
 
 namespace Java.IO
@@ -47,26 +38,16 @@ namespace Java.IO
 
         public File(string path) { this.path = path; }
         public File(File parent, string child) { path = System.IO.Path.Combine(parent.Path, child); }
-        public File(string parent, string child) { path = System.IO.Path.Combine(parent, child); }
 
         public string Path => path;
         public string AbsolutePath => System.IO.Path.GetFullPath(path);
         public string Name => System.IO.Path.GetFileName(path.TrimEnd('/'));
-        public string Parent => System.IO.Path.GetDirectoryName(AbsolutePath.TrimEnd('/'));
-        public File ParentFile => Parent == null ? null : new File(Parent);
         public bool IsFile => System.IO.File.Exists(path);
         public bool IsDirectory => System.IO.Directory.Exists(path);
 
         public bool Exists() => IsFile || IsDirectory;
         public long Length() => IsFile ? new System.IO.FileInfo(path).Length : 0;
         public long LastModified() => Exists() ? new DateTimeOffset(System.IO.File.GetLastWriteTimeUtc(path)).ToUnixTimeMilliseconds() : 0;
-
-        public bool Mkdirs()
-        {
-            if (Exists()) return false;
-            System.IO.Directory.CreateDirectory(path);
-            return true;
-        }
 
         public bool Delete()
         {

@@ -14,13 +14,10 @@ namespace Android.Media
         public static MediaPlayer Create(Context context, int resid) => new MediaPlayer(ResourceTable.Current.Name(resid) ?? "#" + resid);
 
         public void Start() => DeviceHost.Current?.Sound(name);
-        public void Stop() { }
-        public void Release() { }
     }
 
     public enum Orientation
     {
-        Undefined = 0,
         Normal = 1,
         Rotate180 = 3,
         Rotate90 = 6,
@@ -31,7 +28,6 @@ namespace Android.Media
     public class ExifInterface : Java.Lang.Object
     {
         public const string TagOrientation = "Orientation";
-        public const int OrientationUndefined = 0;
         public const int OrientationNormal = 1;
         public const int OrientationRotate180 = 3;
         public const int OrientationRotate90 = 6;
@@ -40,6 +36,5 @@ namespace Android.Media
         public ExifInterface(string filename) { }
 
         public int GetAttributeInt(string tag, int defaultValue) => defaultValue;
-        public string GetAttribute(string tag) => null;
     }
 }

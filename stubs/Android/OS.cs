@@ -16,7 +16,6 @@ namespace Android
             public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
             public const string ReadPhoneState = "android.permission.READ_PHONE_STATE";
             public const string ReceiveBootCompleted = "android.permission.RECEIVE_BOOT_COMPLETED";
-            public const string RequestInstallPackages = "android.permission.REQUEST_INSTALL_PACKAGES";
             public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
         }
     }
@@ -38,24 +37,18 @@ namespace Android.OS
     {
         Looper() { }
         public static Looper MainLooper { get; } = new Looper();
-        public static Looper MyLooper() => DeviceHost.Current?.Looper.IsCurrent == true ? MainLooper : null;
     }
 
     /// <summary>Posts to the UI looper of the host (the only looper there is).</summary>
     public class Handler : Java.Lang.Object
     {
-        public Handler() { }
         public Handler(Looper looper) { }
 
-        public bool Post(Action action) => PostDelayed(action, 0);
-
-        public bool PostDelayed(Action action, long delayMillis)
+        public bool Post(Action action)
         {
             var host = DeviceHost.Current;
-            if (host == null) return false;
-            if (delayMillis <= 0) host.Looper.Post(action);
-            else host.Looper.PostDelayed(action, TimeSpan.FromMilliseconds(delayMillis));
-            return true;
+            host?.Looper.Post(action);
+            return host != null;
         }
     }
 
@@ -68,29 +61,21 @@ namespace Android.OS
         public void PutString(string key, string value) => values[key] = value;
         public void PutInt(string key, int value) => values[key] = value;
         public void PutDouble(string key, double value) => values[key] = value;
-        public void PutBoolean(string key, bool value) => values[key] = value;
-        public void PutByteArray(string key, byte[] value) => values[key] = value;
 
         public string GetString(string key) => values.TryGetValue(key, out var v) ? v as string : null;
         public string GetString(string key, string defaultValue) => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public double GetDouble(string key, double defaultValue = 0) => values.TryGetValue(key, out var v) && v is double d ? d : defaultValue;
-        public bool GetBoolean(string key, bool defaultValue = false) => values.TryGetValue(key, out var v) && v is bool b ? b : defaultValue;
         public byte[] GetByteArray(string key) => values.TryGetValue(key, out var v) ? v as byte[] : null;
-        public bool ContainsKey(string key) => values.ContainsKey(key);
     }
 
     /// <summary>Storage locations of the device: external storage is &lt;device folder&gt;/sdcard, data is &lt;device folder&gt;/data.</summary>
     public static class Environment
     {
         public const string DirectoryDcim = "DCIM";
-        public const string DirectoryDownloads = "Download";
-        public const string DirectoryPictures = "Pictures";
-        public const string MediaMounted = "mounted";
 
         public static Java.IO.File DataDirectory => new Java.IO.File(DeviceFolders.Data);
         public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(DeviceFolders.ExternalStorage);
-        public static string ExternalStorageState => MediaMounted;
 
         public static Java.IO.File GetExternalStoragePublicDirectory(string type) => new Java.IO.File(System.IO.Path.Combine(DeviceFolders.ExternalStorage, type));
     }
@@ -101,7 +86,6 @@ namespace Android.Provider
     public static class MediaStore
     {
         public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
-        public const string ExtraOutput = "output";
     }
 
     public sealed class Settings

@@ -27,7 +27,6 @@ namespace Android.Util
         public static int Info(string tag, string msg) => WriteLine(LogPriority.Info, tag, msg);
         public static int Warn(string tag, string msg) => WriteLine(LogPriority.Warn, tag, msg);
         public static int Error(string tag, string msg) => WriteLine(LogPriority.Error, tag, msg);
-        public static int Verbose(string tag, string msg) => WriteLine(LogPriority.Verbose, tag, msg);
     }
 
     /// <summary>A 480x800 hdpi handheld screen.</summary>
@@ -37,9 +36,6 @@ namespace Android.Util
         public int HeightPixels { get; set; } = 800;
         public float Density { get; set; } = 1.5f;
         public int DensityDpi { get; set; } = 240;
-        public float ScaledDensity { get; set; } = 1.5f;
-        public float Xdpi { get; set; } = 240;
-        public float Ydpi { get; set; } = 240;
     }
 
     public interface IAttributeSet { }
@@ -101,12 +97,9 @@ namespace Android.Text
         ClassText = 1,
         ClassNumber = 2,
         ClassPhone = 3,
-        ClassDatetime = 4,
         NumberFlagSigned = 0x1000,
         NumberFlagDecimal = 0x2000,
-        TextFlagCapCharacters = 0x1000,
         TextFlagMultiLine = 0x20000,
-        TextVariationPassword = 0x80,
     }
 }
 

@@ -83,8 +83,6 @@ namespace Android.Widget
             {
                 bounds.Left = 0;
                 bounds.Right = 400;
-                bounds.Top = line * LineHeight;
-                bounds.Bottom = bounds.Top + LineHeight;
             }
             return (line + 1) * LineHeight;
         }

@@ -197,7 +197,6 @@ namespace Android.Host
                 if (manager.Activity.IsDestroyed) continue;
                 foreach (var (op, container, f, tag) in tx.Ops)
                 {
-                    IHostedFragment hf = f;
                     switch (op)
                     {
                         case "add":

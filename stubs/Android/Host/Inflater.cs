@@ -190,10 +190,7 @@ namespace Android.Host
                     "numberDecimal" => InputTypes.ClassNumber | InputTypes.NumberFlagDecimal,
                     "numberSigned" => InputTypes.ClassNumber | InputTypes.NumberFlagSigned,
                     "phone" => InputTypes.ClassPhone,
-                    "date" or "datetime" or "time" => InputTypes.ClassDatetime,
                     "textMultiLine" => InputTypes.ClassText | InputTypes.TextFlagMultiLine,
-                    "textCapCharacters" => InputTypes.ClassText | InputTypes.TextFlagCapCharacters,
-                    "textPassword" => InputTypes.ClassText | InputTypes.TextVariationPassword,
                     "none" => InputTypes.Null,
                     _ => InputTypes.ClassText,
                 };

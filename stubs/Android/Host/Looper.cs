@@ -13,7 +13,6 @@ namespace Android.Host
 
         readonly object gate = new object();
         readonly Queue<Action> queue = new Queue<Action>();
-        readonly List<(DateTime Due, Action Work)> delayed = new List<(DateTime, Action)>();
         readonly Thread thread;
         readonly Action<Exception> onError;
         bool busy, stopped;
@@ -40,15 +39,6 @@ namespace Android.Host
             }
         }
 
-        public void PostDelayed(Action work, TimeSpan delay)
-        {
-            lock (gate)
-            {
-                delayed.Add((DateTime.UtcNow + delay, work));
-                Monitor.PulseAll(gate);
-            }
-        }
-
         void Run()
         {
             while (true)
@@ -59,12 +49,10 @@ namespace Android.Host
                     while (true)
                     {
                         if (stopped) return;
-                        MoveDueWork();
                         if (queue.Count > 0) break;
                         busy = false;
                         Monitor.PulseAll(gate);
-                        if (delayed.Count == 0) Monitor.Wait(gate);
-                        else Monitor.Wait(gate, TimeSpan.FromMilliseconds(Math.Max(1, Math.Min(1000, NextDue().TotalMilliseconds))));
+                        Monitor.Wait(gate);
                     }
                     work = queue.Dequeue();
                     busy = true;
@@ -72,25 +60,6 @@ namespace Android.Host
                 try { work(); }
                 catch (Exception e) { onError(e); }
             }
-        }
-
-        TimeSpan NextDue()
-        {
-            var min = DateTime.MaxValue;
-            foreach (var d in delayed) if (d.Due < min) min = d.Due;
-            return min - DateTime.UtcNow;
-        }
-
-        void MoveDueWork()
-        {
-            var now = DateTime.UtcNow;
-            for (int i = 0; i < delayed.Count; i++)
-                if (delayed[i].Due <= now)
-                {
-                    queue.Enqueue(delayed[i].Work);
-                    posted++;
-                    delayed.RemoveAt(i--);
-                }
         }
 
         /// <summary>Runs <paramref name="f"/> on the looper and waits for it; exceptions come back to the caller.</summary>
@@ -112,14 +81,14 @@ namespace Android.Host
             return result;
         }
 
-        /// <summary>Waits until the queue is empty and nothing runs (work due within the next second counts as pending).</summary>
+        /// <summary>Waits until the queue is empty and nothing runs.</summary>
         public bool WaitIdle(TimeSpan timeout)
         {
             if (IsCurrent) return true;
             var end = DateTime.UtcNow + timeout;
             lock (gate)
             {
-                while (!stopped && (busy || queue.Count > 0 || (delayed.Count > 0 && NextDue() < TimeSpan.FromSeconds(1))))
+                while (!stopped && (busy || queue.Count > 0))
                 {
                     var left = end - DateTime.UtcNow;
                     if (left <= TimeSpan.Zero) return false;

@@ -57,7 +57,7 @@ namespace Android.Host
                     Looper.Post(() => AppContext.OnCreate());
                     DeliverBootCompleted();
                     var launcher = Components.Launcher ?? throw new InvalidOperationException("Ingen aktivitet med MainLauncher = true");
-                    var intent = new Intent(AppContext, launcher).SetAction(Intent.ActionMain).SetFlags(ActivityFlags.NewTask);
+                    var intent = new Intent(AppContext, launcher).SetFlags(ActivityFlags.NewTask);
                     Looper.Post(() => Launch(intent));
                     WaitIdle(TimeSpan.FromMinutes(5));
                 }
@@ -239,7 +239,7 @@ namespace Android.Host
             var top = TopActivity;
             if (top == null) return;
             if (top.State == ActivityState.Resumed) Pause(top);
-            DeliverResult(target, requestCode, Result.Ok, new Intent());
+            DeliverResult(target, requestCode, Result.Ok, new Intent(MediaStore.ActionImageCapture));
             Resume(top);
         }
 
@@ -346,7 +346,6 @@ namespace Android.Host
             d.IsShowing = true;
             lock (dialogs) dialogs.Add(d);
             d.Window.FocusedView(true);
-            Looper.Post(d.RaiseShow);
         }
 
         internal void DismissDialog(Dialog d)
