@@ -22,7 +22,7 @@ namespace Android.Content
         public string PackageName => AppManifest.Current.Package;
         public Context ApplicationContext => Android.App.Application.Context;
 
-        public Drawable GetDrawable(int id) => new Drawable(ResourceTable.Current.Name(id));
+        public Drawable GetDrawable(int id) => new Drawable(ResourceTable.Current.Name(id, "drawable"));
         public string GetString(int resId) => Resources.GetString(resId);
 
         public void SendBroadcast(Intent intent) => DeviceHost.Current?.SendBroadcast(intent);

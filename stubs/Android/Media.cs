@@ -11,7 +11,7 @@ namespace Android.Media
         MediaPlayer(string name) { this.name = name; }
 
         /// <summary>Never null: a raw id without a file still gives a player (it only prints the name).</summary>
-        public static MediaPlayer Create(Context context, int resid) => new MediaPlayer(ResourceTable.Current.Name(resid) ?? "#" + resid);
+        public static MediaPlayer Create(Context context, int resid) => new MediaPlayer(ResourceTable.Current.Name(resid, "raw") ?? "#" + resid);
 
         public void Start() => DeviceHost.Current?.Sound(name);
     }

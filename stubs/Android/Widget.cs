@@ -94,6 +94,7 @@ namespace Android.Widget
             BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(old, start, count, insert.Length));
             text = old.Substring(0, start) + insert + old.Substring(start + count);
             OnTextReplaced(cursorAfter);
+            Android.Host.DeviceHost.Current?.TextShown(this);
             TextChanged?.Invoke(this, new TextChangedEventArgs(text, start, count, insert.Length));
             AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(new Editable(text)));
         }

@@ -42,9 +42,9 @@ namespace Launcher
                 using (var host = new DeviceHost(device, typeof(no.telsavia.handterminal.SplashScreenActivity).Assembly, androidId))
                 {
                     Console.WriteLine("Enhet: " + host.DeviceFolder + ", Android ID " + host.AndroidId);
+                    host.Output = line => Console.WriteLine(line);
                     host.Boot();
                     Console.WriteLine(host.Execute("screen"));
-                    host.Output = line => Console.WriteLine(line);
 
                     string command;
                     while ((command = Console.ReadLine()) != null)

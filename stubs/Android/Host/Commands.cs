@@ -45,9 +45,6 @@ namespace Android.Host
                         case "boot":
                             DeliverBootCompleted();
                             break;
-                        case "quit":
-                        case "exit":
-                            return "";
                         default:
                             message = OnUi(() => Command(cmd, rest));
                             break;
@@ -130,7 +127,7 @@ namespace Android.Host
                     return null;
                 }
                 default:
-                    return $"Ukjent kommando '{cmd}' (screen, tap, press, type, key, scan, menu, select, date, wait, boot, quit)";
+                    return $"Ukjent kommando '{cmd}' (screen, tap, press, type, key, scan, menu, select, date, wait, boot)";
             }
         }
 
@@ -296,7 +293,7 @@ namespace Android.Host
                 if (!string.IsNullOrEmpty(title)) sb.Append(": ").Append(title);
                 if (!string.IsNullOrEmpty(bar?.Subtitle)) sb.Append(" — ").Append(bar.Subtitle);
                 sb.AppendLine(" ==");
-                if (top.OptionsMenu != null && top.OptionsMenu.Items.Any(i => i.IsVisible)) sb.AppendLine("Meny: " + Items(top.OptionsMenu));
+                if (top.OptionsMenu != null && top.OptionsMenu.Items.Count > 0) sb.AppendLine("Meny: " + Items(top.OptionsMenu));
             }
             var content = WindowContent(window);
             if (content != null) RenderView(sb, content, 0, bar?.Toolbar);
@@ -304,8 +301,8 @@ namespace Android.Host
             return sb.ToString();
         }
 
-        string Items(Android.Views.Menu menu) => string.Join(" | ", menu.Items.Where(i => i.IsVisible).Select(i =>
-            $"[{Resources.Name(i.ItemId) ?? i.ItemId.ToString()}] {i.TitleFormatted}{(i.IsEnabled ? "" : " (disabled)")}"));
+        string Items(Android.Views.Menu menu) => string.Join(" | ", menu.Items.Select(i =>
+            $"[{Resources.Name(i.ItemId) ?? i.ItemId.ToString()}] {i.TitleFormatted}{(i.IsVisible ? "" : " (hidden)")}{(i.IsEnabled ? "" : " (disabled)")}"));
 
         void RenderView(StringBuilder sb, View v, int depth, Toolbar actionBarToolbar)
         {
@@ -322,7 +319,7 @@ namespace Android.Host
                 if (v is CompoundButton cb && cb.Checked) sb.Append(" [checked]");
                 if (v.IsFocused) sb.Append(" [focus]");
                 sb.AppendLine();
-                if (v is Toolbar tb && tb != actionBarToolbar && tb.OwnMenu.Items.Any(i => i.IsVisible))
+                if (v is Toolbar tb && tb != actionBarToolbar && tb.OwnMenu.Items.Count > 0)
                     sb.Append(' ', depth * 2 + 2).AppendLine("Meny: " + Items(tb.OwnMenu));
                 if (v is AdapterView list) RenderRows(sb, list, depth + 1);
             }

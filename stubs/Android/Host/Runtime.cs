@@ -24,6 +24,7 @@ namespace Android.Host
         readonly List<(BroadcastReceiver Receiver, List<string> Actions, Context Context)> receivers = new List<(BroadcastReceiver, List<string>, Context)>();
         PopupMenu popup;
         int startIds;
+        bool booting;
         Application appContext;
 
         internal Application AppContext => appContext ??= new Application();
@@ -58,10 +59,27 @@ namespace Android.Host
                     DeliverBootCompleted();
                     var launcher = Components.Launcher ?? throw new InvalidOperationException("Ingen aktivitet med MainLauncher = true");
                     var intent = new Intent(AppContext, launcher).SetFlags(ActivityFlags.NewTask);
+                    booting = true;
                     Looper.Post(() => Launch(intent));
                     WaitIdle(TimeSpan.FromMinutes(5));
                 }
-                finally { lock (outputGate) commandDepth--; }
+                finally
+                {
+                    booting = false;
+                    lock (outputGate) commandDepth--;
+                }
+            }
+        }
+
+        /// <summary>While booting, the launcher activity's texts are printed as they change (the splash screen's steps).</summary>
+        internal void TextShown(Android.Widget.TextView view)
+        {
+            var top = TopActivity;
+            if (booting && top != null && top.GetType() == Components.Launcher && view.Text.Length > 0)
+            {
+                var line = top.GetType().Name + ": " + view.Text;
+                if (Output != null) Output(line);
+                else Emit(line);
             }
         }
 
