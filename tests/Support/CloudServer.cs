@@ -40,29 +40,22 @@ namespace Handterminal.Tests
                 start.ArgumentList.Add("--update-version");
                 start.ArgumentList.Add(updateVersion.ToString());
             }
+            // Waits for the server's own word that it listens: polling a closed port would throw,
+            // and the app's first-chance exception hook reports every exception thrown.
+            var listening = new ManualResetEventSlim();
             process = Process.Start(start);
-            process.OutputDataReceived += (s, e) => { };
+            process.OutputDataReceived += (s, e) =>
+            {
+                if (e.Data != null && e.Data.Contains("Now listening on"))
+                    listening.Set();
+            };
             process.BeginOutputReadLine();
-
-            for (int i = 0; i < 300 && !Answers(Url); i++)
-                Thread.Sleep(100);
+            listening.Wait(TimeSpan.FromSeconds(60));
         }
 
         public string Url { get; }
 
         public string ServiceAddress => Url + "/TsCloudService.svc";
-
-        public static bool Answers(string url)
-        {
-            try
-            {
-                return http.GetAsync(url + "/").Result.IsSuccessStatusCode;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
-        }
 
         /// <summary>What the server has received, as JSON text.</summary>
         public string Received()
