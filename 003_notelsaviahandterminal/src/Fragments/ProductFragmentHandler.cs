@@ -151,6 +151,7 @@ namespace no.telsavia.handterminal.Fragments
                 }
 
                 campaignFragment = new CampainFragment();
+                campaignFragment.CampaignDialogClosed += CampaignDialogClosed;
                 campaignFragment.Show(fragmentManager, "Campaign fragment");
 
 
@@ -205,6 +206,13 @@ namespace no.telsavia.handterminal.Fragments
             }
         }
         #endregion
+
+        private void CampaignDialogClosed(string value)
+        {
+            // "----" is what the dialog shows when it is closed without a value.
+            if(campaignFragment.Submit && value != "----")
+                SendCampaignTransaction(campaignFragment.IsPercent, campaignFragment.IsPercent ? campaignFragment.NewValue / 100 : campaignFragment.NewValue);
+        }
 
         private void SendCampaignTransaction(bool isPercent, decimal newValue)
         {
@@ -302,7 +310,7 @@ namespace no.telsavia.handterminal.Fragments
 
         public int ProductID
         {
-            get { return productInfo.ProductID; }
+            get { return currentProduct?.DetailID ?? 0; }
         }
 
         private object ParseString(Type type, string value)

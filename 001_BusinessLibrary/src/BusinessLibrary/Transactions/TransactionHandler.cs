@@ -252,7 +252,7 @@ namespace BusinessLibrary.Transactions {
                 ActionID = toQueue ? "UtskriftKø" : "Utskrift",
                 ActionValues = action
             };
-            repository.Insert(transaction);
+            Insert(transaction);
             return transaction;
         }
 
