@@ -71,11 +71,11 @@ namespace no.telsavia.handterminal.Dialogs
             Button btn = sender as Button;
             string resourceName = Resources.GetResourceEntryName(btn.Id);
 
-            if (resourceName == "btnQuit")
+            if (resourceName == "editBarcode_OKBtn")
             {
                 Dismiss();
             }
-            else if (resourceName == "btnRemove")
+            else if (resourceName == "editBarcode_deletBtn")
             {
                 if (listView.CheckedItemPosition < 0)
                 {

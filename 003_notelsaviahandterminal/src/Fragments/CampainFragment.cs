@@ -238,7 +238,7 @@ namespace no.telsavia.handterminal.Fragments
         {
             var button = sender as Button;
 
-            if (Resources.GetResourceEntryName(button.Id) == "btnCancelCampaign")
+            if (Resources.GetResourceEntryName(button.Id) == "btnChangeCampaign")
             {
                 string value = etNewValue.Text.Replace(".", ",");
                 value = value.Replace("Kr", "");
