@@ -117,6 +117,7 @@ namespace no.telsavia.handterminal.BackgroundService
             return new DeviceDTO()
             {
                 Alias = model.Alias,
+                DeviceID = model.ID,
                 ChainStoreID = model.ChainStoreID ?? 0,
                 HardwareID = model.HardwareID,
                 ID = model.ID,

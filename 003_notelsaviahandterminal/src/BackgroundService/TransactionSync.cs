@@ -29,7 +29,10 @@ namespace no.telsavia.handterminal.BackgroundService
             var convertedTransactions = transactions.Select(t => MapToDeviceTransaction(t, (int)deviceID)).ToArray();
 
             if (!CreateCloudService().UploadTransaction((int)deviceID, convertedTransactions))
-                TsLog.LogError("TransactionSync", "Feilet på opplasting av transaksjoner");
+            {
+                ErrorMessage = "Feilet på opplasting av transaksjoner";
+                TsLog.LogError("TransactionSync", ErrorMessage);
+            }
             else
             {
                 foreach (var trans in transactions)

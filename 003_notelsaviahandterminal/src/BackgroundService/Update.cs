@@ -1,12 +1,14 @@
 /*
  * Runs the app's synchronization jobs against AndroidContext. SyncAll runs every job in turn on
  * the calling thread and reports whether any job said more data remained, while Sync runs only the
- * job of one type on a new thread. Each BaseSync subclass implements Synchronize, and DoWork wraps
- * it with the device-ID check, timing, row-count logging and exception capture, so one failing job
- * returns false without stopping the rest. ShouldUpdate is the shared row-version check that
- * subclasses use to decide whether to keep paging.
+ * job of one type on a new thread; both send the sync-status broadcasts around the run. Each
+ * BaseSync subclass implements Synchronize, and DoWork wraps it with the device-ID check, timing,
+ * row-count logging and exception capture, so one failing job returns false without stopping the
+ * rest. ShouldUpdate is the shared row-version check that subclasses use to decide whether to
+ * keep paging.
  */
 using BusinessLibrary;
+using BusinessLibrary.Actions;
 using BusinessLibrary.Common;
 using BusinessLibrary.Utils;
 using no.telsavia.handterminal.LogWeb;
@@ -28,12 +30,15 @@ namespace no.telsavia.handterminal.BackgroundService
         {
 			Stopwatch watch = Stopwatch.StartNew();
 			TsLog.LogInfo("MainSync", "Sync start");
+			SendSyncStatus(TsActions.SyncStarted, null);
 			bool hasWorkLeft = false;
-            foreach (var syncJob in CreateSyncJobs())
+            var syncJobs = CreateSyncJobs();
+            foreach (var syncJob in syncJobs)
             {
                 if (syncJob.DoWork())
                     hasWorkLeft = true;
 			}
+			SendSyncStatus(TsActions.SyncCompleted, syncJobs.OfType<TransactionSync>().First().ErrorMessage);
 			watch.Stop();
 			TsLog.LogAction("MainSync", "SyncAll", watch.Elapsed, "Sync end (hasWorkLeft=" + hasWorkLeft + ")");
 			return hasWorkLeft;
@@ -48,8 +53,25 @@ namespace no.telsavia.handterminal.BackgroundService
 			if (!syncType.IsSubclassOf(typeof(BaseSync)))
 				throw new ArgumentException("Type should be descendent of BaseSync");
 
-            var thread = new Thread(CreateSyncJobs().Where(s => s.GetType() == syncType).FirstOrDefault().Run);
+            var syncJob = CreateSyncJobs().Where(s => s.GetType() == syncType).FirstOrDefault();
+            var thread = new Thread(() =>
+            {
+                SendSyncStatus(TsActions.SyncStarted, null);
+                syncJob.Run();
+                SendSyncStatus(TsActions.SyncCompleted, (syncJob as TransactionSync)?.ErrorMessage);
+            });
             thread.Start();
+        }
+
+        /// <summary>
+        /// SyncStatusBroadCastReceiver reads these; a failed transaction upload adds its message.
+        /// </summary>
+        private void SendSyncStatus(string action, string transactionSyncMessage)
+        {
+            var intent = new Android.Content.Intent(action);
+            if (transactionSyncMessage != null)
+                intent.PutExtra(TransactionSync.SYNCSTATUS_ERROR_STRING, transactionSyncMessage);
+            Android.App.Application.Context.SendBroadcast(intent);
         }
 
         /// <summary>
@@ -88,6 +110,10 @@ namespace no.telsavia.handterminal.BackgroundService
         /// afterwards.
         /// </summary>
         protected int rowsCount;
+        /// <summary>
+        /// Set when the last run failed; MainSync passes TransactionSync's to the sync-status broadcast.
+        /// </summary>
+        public string ErrorMessage { get; protected set; }
 
         protected abstract bool Synchronize();
 
@@ -119,6 +145,7 @@ namespace no.telsavia.handterminal.BackgroundService
 			}
             catch (Exception e)
             {
+                ErrorMessage = e.Message;
                 ExceptionLog.Instance().SendToWebLog(new ErrorMessageArgs(new ProgramInfo(), e, string.Format("Unhandled exception i {0}.DoWork()", GetType().Name)));
 				TsLog.LogError(GetType().Name, e);
                 return false;
