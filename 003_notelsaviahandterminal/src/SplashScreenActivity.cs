@@ -32,6 +32,7 @@ namespace no.telsavia.handterminal
     {
         TextView splashScreenText;
         AndroidContext tsContext;
+        static readonly AsyncLocal<bool> reportingFirstChance = new AsyncLocal<bool>();
 
         protected override void OnCreate(Bundle bundle)
         {
@@ -261,15 +262,31 @@ namespace no.telsavia.handterminal
             Android.Util.Log.WriteLine(Android.Util.LogPriority.Error, "TelsaVia", e.Exception?.ToString());
         }
 
+        /// <summary>
+        /// Exceptions thrown while this hook reports, such as a failed send, raise it again, also
+        /// on the threads that carry on the send; those are not reported. The flag is an
+        /// AsyncLocal so that it follows the send onto those threads.
+        /// </summary>
         private void CurrentDomain_FirstChanceException(object sender, System.Runtime.ExceptionServices.FirstChanceExceptionEventArgs e)
         {
-            LogWeb.ExceptionLog.Instance().SendToWebLog(new LogWeb.ErrorMessageArgs(new LogWeb.ProgramInfo(), e.Exception));
-            if (tsContext != null)
-                tsContext.SendError(e.Exception?.ToString());
+            if (reportingFirstChance.Value)
+                return;
 
-            ExceptionFileWriter.LogText(e.ToString());
-            ExceptionFileWriter.ToLogUnhandledException(new System.Exception("CurrentDomainFirstChanceException", e.Exception));
-            Android.Util.Log.WriteLine(Android.Util.LogPriority.Error, "TelsaVia", e.Exception?.ToString());
+            reportingFirstChance.Value = true;
+            try
+            {
+                LogWeb.ExceptionLog.Instance().SendToWebLog(new LogWeb.ErrorMessageArgs(new LogWeb.ProgramInfo(), e.Exception));
+                if (tsContext != null)
+                    tsContext.SendError(e.Exception?.ToString());
+
+                ExceptionFileWriter.LogText(e.ToString());
+                ExceptionFileWriter.ToLogUnhandledException(new System.Exception("CurrentDomainFirstChanceException", e.Exception));
+                Android.Util.Log.WriteLine(Android.Util.LogPriority.Error, "TelsaVia", e.Exception?.ToString());
+            }
+            finally
+            {
+                reportingFirstChance.Value = false;
+            }
         }
 
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)

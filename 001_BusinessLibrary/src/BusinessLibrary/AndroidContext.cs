@@ -11,6 +11,7 @@ using DTOLibrary.Campaign;
 using DTOLibrary.StockTaking;
 using System;
 using System.IO;
+using System.Threading;
 using TelsaVia.Handterminal.DataLayer;
 
 namespace BusinessLibrary
@@ -25,8 +26,7 @@ namespace BusinessLibrary
         static readonly Lazy<AndroidContext> instance = new Lazy<AndroidContext>(() => new AndroidContext());
         static SimpleProduct currentProduct;
 
-        [ThreadStatic]
-        static bool sendingError;
+        static readonly AsyncLocal<bool> sendingError = new AsyncLocal<bool>();
 
         readonly object databaseLock = new object();
         DBContext database;
@@ -149,27 +149,28 @@ namespace BusinessLibrary
         /// <summary>
         /// Sends an error text to the cloud. It never throws, and it does nothing when called again
         /// from within itself: it is called from the first-chance exception hook, so every
-        /// exception it meets, even one it catches, would call it again.
+        /// exception it meets, even one it catches, would call it again, also on the threads that
+        /// carry on the call (the flag is an AsyncLocal, so it follows them). It does not wait for
+        /// the reply, so a thread-pool thread that meets an exception is not held up by the send.
         /// </summary>
         public void SendError(string message)
         {
-            if (sendingError)
+            if (sendingError.Value)
                 return;
 
-            sendingError = true;
+            sendingError.Value = true;
             try
             {
                 int deviceID = GetDeviceID(Android.App.Application.Context) ?? 0;
                 var service = CreateCloudService();
-                service.SendError(deviceID, message);
-                service.Close();
+                service.SendErrorAsync(deviceID, message).ContinueWith(t => service.Abort());
             }
             catch (Exception)
             {
             }
             finally
             {
-                sendingError = false;
+                sendingError.Value = false;
             }
         }
     }

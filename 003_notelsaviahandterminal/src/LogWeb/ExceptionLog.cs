@@ -4,7 +4,8 @@
  * ResendFailedExceptions, which the sync service calls on every timer tick. The log is called
  * from AppDomain.FirstChanceException, so it never throws (apart from ThrowException, see
  * SendToWebLog) and ignores every call made while it is already at work: the busy flag is an
- * AsyncLocal, so it also covers the worker task of each send and the exceptions thrown there.
+ * AsyncLocal, so it also covers the rest of each send on other threads and the exceptions thrown
+ * there.
  */
 using System;
 using System.Collections.Generic;

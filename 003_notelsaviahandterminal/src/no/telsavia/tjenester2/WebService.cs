@@ -1,3 +1,4 @@
+using BusinessLibrary.WebService;
 using no.telsavia.handterminal.no.telsavia.tjenester2;
 using System.CodeDom.Compiler;
 using System.Xml.Serialization;
@@ -10,63 +11,32 @@ using System.Threading.Tasks;
 namespace no.telsavia.handterminal.no.telsavia.tjenester2
 {
     /// <summary>
-    /// Client of the error-report web service. RapporterUnntak_v3Async makes the call on a worker
-    /// task and raises RapporterUnntak_v3Completed there, with the reply or the error.
+    /// Client of the error-report web service. RapporterUnntak_v3Async starts the call and returns;
+    /// RapporterUnntak_v3Completed is raised on the thread that gets the reply or the error.
     /// </summary>
     public class WebService
     {
-        public const string DefaultUrl = "http://localhost:5080/tjenester2/WebService.asmx";
-
         private ChannelFactory<IWebServiceSoap> factory;
         private readonly object factoryLock = new object();
 
-        public WebService()
+        /// <summary>
+        /// The service sits beside the cloud service, so each call follows the cloud's address.
+        /// </summary>
+        private string Url
         {
-            Url = DefaultUrl;
+            get { return new Uri(new Uri(ServiceFactory.Address), "/tjenester2/WebService.asmx").ToString(); }
         }
-
-        public string Url { get; set; }
 
         public event RapporterUnntak_v3CompletedEventHandler RapporterUnntak_v3Completed;
 
-        public void RapporterUnntak_v3Async(ExceptionInfo info)
-        {
-            RapporterUnntak_v3Async(info, null);
-        }
-
         public void RapporterUnntak_v3Async(ExceptionInfo info, object userState)
         {
-            Task.Run(() =>
+            var channel = GetFactory().CreateChannel(new EndpointAddress(Url));
+            channel.RapporterUnntak_v3Async(info).ContinueWith(t =>
             {
-                bool result = false;
-                Exception error = null;
-                try
-                {
-                    result = RapporterUnntak_v3(info);
-                }
-                catch (Exception ex)
-                {
-                    error = ex;
-                }
-                RapporterUnntak_v3Completed?.Invoke(this, new RapporterUnntak_v3CompletedEventArgs(new object[] { result }, error, false, userState));
+                ((ICommunicationObject)channel).Abort();
+                RapporterUnntak_v3Completed?.Invoke(this, new RapporterUnntak_v3CompletedEventArgs(new object[] { t.IsCompletedSuccessfully && t.Result }, t.Exception?.InnerException, false, userState));
             });
-        }
-
-        private bool RapporterUnntak_v3(ExceptionInfo info)
-        {
-            var channel = GetFactory().CreateChannel();
-            var communicationObject = (ICommunicationObject)channel;
-            try
-            {
-                bool result = channel.RapporterUnntak_v3(info);
-                communicationObject.Close();
-                return result;
-            }
-            catch
-            {
-                communicationObject.Abort();
-                throw;
-            }
         }
 
         private ChannelFactory<IWebServiceSoap> GetFactory()
@@ -86,7 +56,7 @@ namespace no.telsavia.handterminal.no.telsavia.tjenester2
     public interface IWebServiceSoap
     {
         [OperationContract(Action = "http://tempuri.org/RapporterUnntak_v3", ReplyAction = "*")]
-        bool RapporterUnntak_v3(ExceptionInfo info);
+        Task<bool> RapporterUnntak_v3Async(ExceptionInfo info);
     }
 
     [DataContract(Namespace = "http://tempuri.org/")]
