@@ -117,7 +117,6 @@ namespace no.telsavia.handterminal.BackgroundService
             return new DeviceDTO()
             {
                 Alias = model.Alias,
-                DeviceID = model.ID,
                 ChainStoreID = model.ChainStoreID ?? 0,
                 HardwareID = model.HardwareID,
                 ID = model.ID,
