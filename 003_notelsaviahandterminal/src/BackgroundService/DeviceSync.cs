@@ -120,6 +120,7 @@ namespace no.telsavia.handterminal.BackgroundService
                 ChainStoreID = model.ChainStoreID ?? 0,
                 HardwareID = model.HardwareID,
                 ID = model.ID,
+                DeviceID = model.ID,
                 Model = model.Model,
                 OS = model.OS,
                 RowVersion = ByteArrayUtils.GetHex(model.RowVersion),
