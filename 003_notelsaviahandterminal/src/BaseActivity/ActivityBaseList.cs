@@ -10,6 +10,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Android.Content;
 using Android.Media;
@@ -136,8 +137,8 @@ namespace no.telsavia.handterminal.BaseActivity
 
             currentProduct = AndroidContext.CurrentProduct;
             UpdateProductInfo(currentProduct);
-            if (terminateActivity) return;
             SyncStartTransaction();
+            if (terminateActivity) return;
 
             if (!EventSubscribed)
             {
@@ -477,7 +478,7 @@ namespace no.telsavia.handterminal.BaseActivity
         {
             if (e.UnicodeChar > 47 && e.UnicodeChar < 58)
             {
-                if (decimal.Parse(lblAmount.Text + e.DisplayLabel) > 999999)
+                if (decimal.Parse(lblAmount.Text + e.DisplayLabel, CultureInfo.InvariantCulture) > 999999)
                     return true;
 
                 if (amountReset)
@@ -534,7 +535,7 @@ namespace no.telsavia.handterminal.BaseActivity
 
             decimal amount;
 
-            if (decimal.TryParse(lblAmount.Text, out amount))
+            if (decimal.TryParse(lblAmount.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out amount))
             {
                 RegisteredDTO line = new RegisteredDTO();
                 line.GroupID = GroupID;
