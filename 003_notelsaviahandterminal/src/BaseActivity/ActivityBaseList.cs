@@ -507,7 +507,7 @@ namespace no.telsavia.handterminal.BaseActivity
         }
 
         /// <summary>
-        /// Campaign lines store the label text unparsed. Other lines need text that parses as a
+        /// Campaign lines store the offer text unparsed. Other lines need text that parses as a
         /// decimal, and an unparsable amount throws instead of being skipped.
         /// </summary>
         private void AddToList()
@@ -558,12 +558,12 @@ namespace no.telsavia.handterminal.BaseActivity
         }
 
         /// <summary>
-        /// Refuses empty text or "----". The amount is not reset here, so the same offer text is
-        /// reused for the next scanned product.
+        /// Refuses an empty offer or "----". The offer is kept, so the same offer text is reused
+        /// for the next scanned product; the keypad amount is not used here.
         /// </summary>
         private void AddCampaignLineToHistory()
         {
-            if (string.IsNullOrWhiteSpace(lblAmount.Text) || lblAmount.Text == "----")
+            if (string.IsNullOrWhiteSpace(CurrentOffer) || CurrentOffer == "----")
             {
                 Toast.MakeText(this, "Må legge inn et tilbud før kampanjelinje kan bli lagt til", ToastLength.Short).Show();
                 return;
@@ -572,11 +572,11 @@ namespace no.telsavia.handterminal.BaseActivity
             RegisteredDTO line = new RegisteredDTO();
             line.GroupID = GroupID;
             line.DetailID = currentProduct.DetailID;
-            line.Amount = lblAmount.Text;
+            line.Amount = CurrentOffer;
             line.IsDeleted = false;
 
             int lineID = context.RegisterList.Insert(line, actionID);
-            AddHistory(new HistoryDTO { ID = lineID, ProductID = currentProduct.DetailID, ProductNo = currentProduct.ProductNo, ProductName = currentProduct.Name, Amount = lblAmount.Text, DateTime = DateTime.Now });
+            AddHistory(new HistoryDTO { ID = lineID, ProductID = currentProduct.DetailID, ProductNo = currentProduct.ProductNo, ProductName = currentProduct.Name, Amount = CurrentOffer, DateTime = DateTime.Now });
             RunTransactionService();
         }
 
