@@ -25,7 +25,7 @@ namespace Handterminal.Tests
             var rows = JObject.Parse(device.Server.Received())["Transactions"]
                 .Where(t => ((string)t["ActionID"]).StartsWith(id) || (string)t["ActionID"] == deleted).OrderBy(t => (int)t["ExternalID"]).ToList();
             int group = (int)rows.Last(t => (string)t["ActionID"] == id + "Slutt")["GroupID"];
-            return string.Join("|", rows.Where(t => (int)t["GroupID"] == group).Select(t => t["ActionID"] + " " + t["ActionValues"]));
+            return string.Join("|", rows.Where(t => (int?)t["GroupID"] == group).Select(t => t["ActionID"] + " " + t["ActionValues"]));
         }
 
         [Fact]
