@@ -353,6 +353,7 @@ namespace no.telsavia.handterminal
 
         private void ComplaintBtn_Click(object sender, EventArgs e)
         {
+            StartActivity(typeof(ComplimentaryActivity));
         }
 
         /// <summary>
