@@ -90,7 +90,7 @@ namespace no.telsavia.handterminal.BackgroundService
             }
 
             Android.Content.Intent mainIntent = new Android.Content.Intent(global::Android.App.Application.Context, typeof(MainMenuActivity));
-            mainIntent.AddFlags(Android.Content.ActivityFlags.BroughtToFront);
+            mainIntent.AddFlags(Android.Content.ActivityFlags.BroughtToFront | Android.Content.ActivityFlags.NewTask);
             global::Android.App.Application.Context.StartActivity(mainIntent);
         }
 
@@ -120,6 +120,7 @@ namespace no.telsavia.handterminal.BackgroundService
                 ChainStoreID = model.ChainStoreID ?? 0,
                 HardwareID = model.HardwareID,
                 ID = model.ID,
+                DeviceID = model.ID,
                 Model = model.Model,
                 OS = model.OS,
                 RowVersion = ByteArrayUtils.GetHex(model.RowVersion),
