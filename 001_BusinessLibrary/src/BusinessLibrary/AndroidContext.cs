@@ -11,6 +11,7 @@ using DTOLibrary.Campaign;
 using DTOLibrary.StockTaking;
 using System;
 using System.IO;
+using System.Threading;
 using TelsaVia.Handterminal.DataLayer;
 
 namespace BusinessLibrary
@@ -25,8 +26,7 @@ namespace BusinessLibrary
         static readonly Lazy<AndroidContext> instance = new Lazy<AndroidContext>(() => new AndroidContext());
         static SimpleProduct currentProduct;
 
-        [ThreadStatic]
-        static bool sendingError;
+        static int sendingError;
 
         readonly object databaseLock = new object();
         DBContext database;
@@ -147,16 +147,16 @@ namespace BusinessLibrary
         }
 
         /// <summary>
-        /// Sends an error text to the cloud. It never throws, and it does nothing when called again
-        /// from within itself: it is called from the first-chance exception hook, so every
-        /// exception it meets, even one it catches, would call it again.
+        /// Sends an error text to the cloud. It never throws, and it does nothing while a send is
+        /// under way on any thread: it is called from the first-chance exception hook, so every
+        /// exception it meets, even one it catches or one its client throws on a worker thread,
+        /// would call it again.
         /// </summary>
         public void SendError(string message)
         {
-            if (sendingError)
+            if (Interlocked.Exchange(ref sendingError, 1) == 1)
                 return;
 
-            sendingError = true;
             try
             {
                 int deviceID = GetDeviceID(Android.App.Application.Context) ?? 0;
@@ -169,7 +169,7 @@ namespace BusinessLibrary
             }
             finally
             {
-                sendingError = false;
+                Interlocked.Exchange(ref sendingError, 0);
             }
         }
     }
