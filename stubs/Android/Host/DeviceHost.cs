@@ -43,6 +43,15 @@ namespace Android.Host
             System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = UiLooper.Culture;
             Looper = new UiLooper(OnUiException);
             current = this;
+            // Code that ends the process (System.Environment.Exit) does so inside a command: print what it left.
+            AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+            {
+                lock (outputGate)
+                {
+                    if (Output != null) foreach (var p in pending) Output(p);
+                    pending.Clear();
+                }
+            };
         }
 
         public static DeviceHost Current => current;
