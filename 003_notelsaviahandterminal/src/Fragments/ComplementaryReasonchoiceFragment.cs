@@ -57,7 +57,7 @@ namespace no.telsavia.handterminal.Fragments
 
         private void StoreBtn_Click(object sender, EventArgs e)
         {
-            SendAction?.Invoke(this, "�delagt i butikk");
+            SendAction?.Invoke(this, "Ødelagt i butikk");
         }
 
         private void OtherBtn_Click(object sender, EventArgs e)
