@@ -90,7 +90,7 @@ namespace no.telsavia.handterminal.BackgroundService
             }
 
             Android.Content.Intent mainIntent = new Android.Content.Intent(global::Android.App.Application.Context, typeof(MainMenuActivity));
-            mainIntent.AddFlags(Android.Content.ActivityFlags.BroughtToFront);
+            mainIntent.AddFlags(Android.Content.ActivityFlags.BroughtToFront | Android.Content.ActivityFlags.NewTask);
             global::Android.App.Application.Context.StartActivity(mainIntent);
         }
 
