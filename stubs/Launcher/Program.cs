@@ -94,7 +94,7 @@ namespace Launcher
             process.BeginOutputReadLine();
             for (int i = 0; i < 300 && !Answers(server); i++)
                 Thread.Sleep(100);
-            Console.WriteLine("Skytjenesten (stand-in) startet på " + server);
+            Console.WriteLine(Answers(server) ? "Skytjenesten (stand-in) startet på " + server : "Skytjenesten svarer ikke på " + server);
             return process;
         }
     }
