@@ -1,5 +1,4 @@
 using no.telsavia.handterminal.BackgroundService;
-using System.Text.Json;
 using Xunit;
 
 namespace Handterminal.Tests
@@ -37,18 +36,15 @@ namespace Handterminal.Tests
         [Fact]
         public void Boot_completed_starts_a_sync_round()
         {
+            // The round's own stamp, which it writes at any hour (it syncs only 08-20).
+            var sync = BusinessLibrary.AndroidContext.GetInstance().SettingsCollection.Sync;
             device.ToMainMenu();
-            int before = DeviceInfoCount();
+            sync.LastSynchronized = "før oppstart";
 
             device.Run("boot");
             device.Run("wait 2");
 
-            Assert.True(DeviceInfoCount() > before);
-        }
-
-        int DeviceInfoCount()
-        {
-            return JsonDocument.Parse(device.Server.Received()).RootElement.GetProperty("DeviceInfo").GetArrayLength();
+            Assert.Matches(@"^\d\d\.\d\d\.\d\d \d\d:\d\d (Full|Pågår)$", sync.LastSynchronized);
         }
     }
 }
