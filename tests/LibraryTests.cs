@@ -50,6 +50,7 @@ namespace Handterminal.Tests
             products.Insert(new SimpleProduct { DetailID = 7, ProductNo = "A-7", Name = "Rosebusk", SalesPrice = 199.5m });
             Assert.Equal("Rosebusk", products.GetFromDetailID(7).Name);
             Assert.Equal(1, products.Count());
+            Assert.Equal("Rosebusk rød", Assert.Single(products.GetChanges(new SimpleProduct { DetailID = 7, Name = "Rosebusk rød" })).NewValue);
         }
 
         [Fact]
@@ -86,6 +87,7 @@ namespace Handterminal.Tests
             order.EndDateTime = endTime;
             handler.Update(order, Transaction.PURCHASEORDER_END_ID, BaseListEnum.Bestilling);
             Transaction orderRow = new TransactionHandler(db).GetUnsyncedTransactions().Find(t => t.ID == order.ID);
+            Assert.Equal("Til lager;3;02.01.2027 13:14:15", orderRow.ActionValues);
             EndRegisteredDTO readBack = handler.ToDTO(orderRow, new EndRegisteredDTO());
             Assert.Equal(("Til lager", 3, endTime), (readBack.Comment, readBack.LineCount, readBack.EndDateTime));
         }

@@ -64,7 +64,7 @@ namespace BusinessLibrary.Products {
         /// <param name="product">The product to compare to</param>
         public List<ProductChangeDTO> GetChanges(SimpleProduct product) {
             List<ProductChangeDTO> changeList = new List<ProductChangeDTO>();
-            SimpleProduct savedProduct = Get(product.DetailID);
+            SimpleProduct savedProduct = GetFromDetailID(product.DetailID);
             if (savedProduct == null) {
                 return changeList;
             }

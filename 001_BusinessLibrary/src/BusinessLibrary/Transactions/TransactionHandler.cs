@@ -109,7 +109,7 @@ namespace BusinessLibrary.Transactions {
         }
 
         protected string ToString(DateTime value) {
-            return value.ToString(dateFormat);
+            return value.ToString("F", dateFormat);
         }
 
         protected string ToString(DateTime? value) {
@@ -123,7 +123,7 @@ namespace BusinessLibrary.Transactions {
             if (value == null) {
                 return DateTime.MinValue;
             }
-            return DateTime.Parse(value, dateFormat);
+            return DateTime.ParseExact(value, "F", dateFormat);
         }
 
         protected string ToString(decimal value) {
@@ -310,6 +310,8 @@ namespace BusinessLibrary.Transactions {
             } catch (CommunicationException) {
                 Android.Widget.Toast.MakeText(Android.App.Application.Context, "Får ikke kontakt med serveren. Første gangs synk krever nettverkforbindelse!", Android.Widget.ToastLength.Long).Show();
                 return -999;
+            } finally {
+                service.Abort();
             }
         }
 
