@@ -44,10 +44,13 @@ namespace Handterminal.Tests
             using (var connection = new SQLiteConnection(path))
             {
                 Assert.Equal(19, connection.ExecuteScalar<int>("SELECT VersionID FROM VersionEntity"));
+                Assert.Equal(9, connection.ExecuteScalar<int>("SELECT COUNT(*) FROM sqlite_master WHERE type = 'index' AND name LIKE 'IX_product%'"));
             }
+            Assert.Null(Record.Exception(() => new TransactionHandler(db).GetNumLinesLastQue()));
 
             var products = new SimpleProductHandler(db);
-            products.Insert(new SimpleProduct { DetailID = 7, ProductNo = "A-7", Name = "Rosebusk", SalesPrice = 199.5m });
+            products.Insert(new SimpleProduct { DetailID = 7, ProductNo = "A-7", Name = "Rosebusk", SalesPrice = 199.5m, MaingroupNo = 12, Maingroup = "Roser" });
+            Assert.Equal(12, new GroupHandler(db).GetMainGroupNoFromMainGroup("Roser"));
             Assert.Equal("Rosebusk", products.GetFromDetailID(7).Name);
             Assert.Equal(1, products.Count());
             Assert.Equal("Rosebusk rød", Assert.Single(products.GetChanges(new SimpleProduct { DetailID = 7, Name = "Rosebusk rød" })).NewValue);

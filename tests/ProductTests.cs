@@ -80,6 +80,7 @@ namespace Handterminal.Tests
 
             Assert.DoesNotContain("5550001112", device.Run("press Slett"));
             Assert.StartsWith("== ProductInfoActivity", device.Run("tap editBarcode_OKBtn"));
+            Assert.Contains("Fant ikke produkt med strekkode 5550001112", device.Run("scan 5550001112"));
             Assert.True(ServerGot("StrekkodeSlett", "1006;5550001112"));
         }
 

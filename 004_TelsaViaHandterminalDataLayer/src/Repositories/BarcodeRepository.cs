@@ -15,7 +15,7 @@ namespace TelsaVia.Handterminal.DataLayer.Repositories
 
 		public int? GetCorrespondingDetailID(string barcode)
 		{
-			return AllQueryable.FirstOrDefault(ps => ps.Barcode == barcode || ps.BarcodeFormatted == barcode)?.DetailID;
+			return AllQueryable.FirstOrDefault(ps => (ps.Barcode == barcode || ps.BarcodeFormatted == barcode) && ps.Deleted == false)?.DetailID;
 		}
 
 		public HandterminalBarcodeDTO Get(int id)

@@ -39,6 +39,8 @@ namespace TelsaVia.Handterminal.DataLayer.Repositories
         public int? GetMainGroupNoFromMainGroup(string mainGroup)
         {
             // Brug cache
+            if (mainGroupCache == null)
+                GetAllMainGroups();
             return mainGroupCache.Where(g => g.Value == mainGroup).Select(g => g.Key).FirstOrDefault();
         }
 

@@ -160,6 +160,11 @@ namespace TelsaVia.Handterminal.DataLayer.Repositories
 
             ENTITY entity = GetCorresponding(dto);
 
+            if (entity == null)
+            {
+                throw new ArgumentNullException("Fant ikke entiteten som skal slettes");
+            }
+
             this.Delete(entity);
         }
 
@@ -323,17 +328,11 @@ namespace TelsaVia.Handterminal.DataLayer.Repositories
         private void CreateTableIfNotExist<TABLE>()
             where TABLE : class, new()
         {
-            try
-            {
-                string tableName = db.Table<TABLE>().Table.TableName;
+            string tableName = db.Table<TABLE>().Table.TableName;
 
-                if (db.Query<TABLE>("SELECT name FROM sqlite_master WHERE type='table' AND name=?", tableName).Count() == 0)
-                {
-                    db.CreateTable<TABLE>(CreateFlags.AllImplicit);
-                }
-            }
-            catch
+            if (db.Query<TABLE>("SELECT name FROM sqlite_master WHERE type='table' AND name=?", tableName).Count() == 0)
             {
+                db.CreateTable<TABLE>(CreateFlags.AllImplicit);
             }
         }
 

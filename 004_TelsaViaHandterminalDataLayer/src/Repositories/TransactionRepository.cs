@@ -35,7 +35,7 @@ namespace TelsaVia.Handterminal.DataLayer.Repositories
 
         public int GetNumLinesLastQue()
         {
-            int? groupID = AllQueryable.OrderByDescending(t => t.GroupID).FirstOrDefault().GroupID;
+            int? groupID = AllQueryable.OrderByDescending(t => t.GroupID).FirstOrDefault()?.GroupID;
             return AllQueryable.Where(t => t.GroupID == groupID).Count() - 2;
         }
 

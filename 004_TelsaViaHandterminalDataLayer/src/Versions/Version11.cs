@@ -22,7 +22,8 @@ namespace TelsaVia.Handterminal.DataLayer.Versions
                                        CREATE INDEX IX_product_ProductNo on product (productNo);
                                        CREATE INDEX IX_product_SupplierProductNo on product (supplierProductNo);";
 
-            connection.Execute(createTableCMD);
+            foreach (var cmd in createTableCMD.TrimEnd(';').Split(';'))
+                connection.Execute(cmd);
         }
 
     }

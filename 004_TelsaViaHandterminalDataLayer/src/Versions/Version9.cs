@@ -28,9 +28,10 @@ namespace TelsaVia.Handterminal.DataLayer.Versions
             connection.Execute(dropTableCMD);
             connection.Execute(createTableCMD);
 
-            var createIndex = @"CREATE INDEX IX_productBarcode_barcode on productBarcode (barcode);
-                                 CREATE INDEX IX_productBarcode_barcode on productBarcode(barcodeFormatted)";
+            var createIndex = @"CREATE INDEX IX_productBarcode_barcode on productBarcode (barcode);";
+            var createIndex2 = @"CREATE INDEX IX_productBarcode_barcodeFormatted on productBarcode(barcodeFormatted)";
             connection.Execute(createIndex);
+            connection.Execute(createIndex2);
         }
 
     }
