@@ -88,6 +88,7 @@ namespace Handterminal.Tests
             device.Run("tap btnBaseList");
             device.Run("tap rbPercent");
             device.Run("type etNewPrice 20");
+            Assert.Contains("#etNewPrice \"20 %\"", device.Run("key 5"));
             device.Run("tap btnChangeCampaign");
             device.Run("key 7");
             Assert.Contains("#tvBaseListAmount \"20 %\"", device.Run("scan 7071234500058"));

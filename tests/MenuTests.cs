@@ -41,6 +41,9 @@ namespace Handterminal.Tests
             device.ToMainMenu();
             new MainSync().SyncAll();
             Assert.Contains("Blomstergjødsel 1 l", device.Run("scan 7071234500027"));
+            device.ToMainMenu();
+            Assert.StartsWith("== Dialog (over MainMenuActivity)", device.Run("scan 999000333"));
+            device.Run("press OK");
 
             foreach (var (tile, screen) in new[] { ("btnMainProductInfo", "ProductInfoActivity"), ("btnMainStockTaking", "StocktakingActivity"),
                 ("btnMainShoppingBasket", "QueBustingActivity"), ("btnMainPurchaseOrder", "PurchaseOrderActivity"), ("btnMainCampaign", "CampaignActivity"),
@@ -93,25 +96,43 @@ namespace Handterminal.Tests
             Assert.Contains("\"Alias\": \"Lager 9\"", device.Server.Received());
         }
 
-        /// <summary>The reset ends the process, so it runs in the launcher as a child process.</summary>
-        [Fact]
-        public void Deleting_the_database_asks_for_the_control_word_then_restarts()
+        /// <summary>Runs the commands in the launcher as a child process on a device folder of its own.</summary>
+        string RunLauncher(string folder, string commands)
         {
             var output = new DirectoryInfo(AppContext.BaseDirectory);
             string launcher = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "stubs", "Launcher", "bin", output.Parent.Name, output.Name, "Launcher.dll");
-            string folder = Path.Combine(Path.GetTempPath(), "ts-reset-" + Guid.NewGuid().ToString("N"));
             var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
             foreach (string arg in new[] { launcher, "--device", folder, "--server", device.Server.Url })
                 start.ArgumentList.Add(arg);
             using var process = Process.Start(start);
             var text = process.StandardOutput.ReadToEndAsync();
-            process.StandardInput.Write("tap btnMainAbout\npress Nullstill database\npress Ja\ntype msgTxt Null\ntap button_ok\ntype msgTxt still\ntap button_ok\npress Ja\nquit\n");
+            process.StandardInput.Write(commands);
             process.StandardInput.Close();
             Assert.True(process.WaitForExit(120000));
+            return text.Result;
+        }
 
-            Assert.Contains("Kontrollord stemmer ikke", text.Result);
-            Assert.Contains("Alarm satt (Rtc, 1000 ms): aktivitet SplashScreenActivity", text.Result);
+        /// <summary>The reset ends the process, so it runs in the launcher as a child process.</summary>
+        [Fact]
+        public void Deleting_the_database_asks_for_the_control_word_then_restarts()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ts-reset-" + Guid.NewGuid().ToString("N"));
+            string text = RunLauncher(folder, "tap btnMainAbout\npress Nullstill database\npress Ja\ntype msgTxt Null\ntap button_ok\ntype msgTxt still\ntap button_ok\npress Ja\nquit\n");
+
+            Assert.Contains("Kontrollord stemmer ikke", text);
+            Assert.Contains("Alarm satt (Rtc, 1000 ms): aktivitet SplashScreenActivity", text);
             Assert.False(File.Exists(Path.Combine(folder, "sdcard", "DCIM", "ts_handterminal.db")));
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void A_second_back_on_the_menu_leaves_the_app_and_releases_its_receivers()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ts-exit-" + Guid.NewGuid().ToString("N"));
+            string text = RunLauncher(folder, "key BACK\nkey BACK\nquit\n");
+
+            Assert.Contains("(Appen har ingen aktivitet igjen)", text);
+            Assert.DoesNotContain("leaked IntentReceiver", text);
             Directory.Delete(folder, true);
         }
     }

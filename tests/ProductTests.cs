@@ -59,6 +59,10 @@ namespace Handterminal.Tests
         public void Edit_property_changes_the_main_group()
         {
             device.Run("scan 7071234500058");
+            device.Run("tap productInfoListView 3");
+            device.Run("tap action_editproperty");
+            Assert.DoesNotContain("krasjet", device.Run("type etPropertyValue ."));
+            device.Run("tap btnCancel");
             device.Run("tap productInfoListView 9");
             device.Run("tap action_editproperty");
             device.Run("wait 1");

@@ -108,7 +108,7 @@ namespace no.telsavia.handterminal
                 return base.DispatchKeyEvent(e);
 
             // The consumed flag is not checked, so every key, including scanner input, still
-            // reaches base dispatch below.
+            // reaches base dispatch below, except the released Back handled here.
             barcodeHelper.ReadInput(e, out bool isConsumed);
 
             // Back is acted on only at key release, so one press triggers OnBackPressed once and
@@ -116,6 +116,7 @@ namespace no.telsavia.handterminal
             if (e.KeyCode == Keycode.Back && e.Action == KeyEventActions.Up)
             {
                 OnBackPressed();
+                return true;
             }
 
             return base.DispatchKeyEvent(e);

@@ -64,6 +64,13 @@ namespace no.telsavia.handterminal
             base.OnResume();
         }
 
+        protected override void OnDestroy()
+        {
+            Android.Runtime.AndroidEnvironment.UnhandledExceptionRaiser -= AndroidEnvironment_UnhandledExceptionRaiser;
+            AppDomain.CurrentDomain.UnhandledException -= CurrentDomain_UnhandledException;
+            base.OnDestroy();
+        }
+
         void CreateNewComplaint()
         {
             SimpleProduct currentProduct = tsContext.Product.GetCurrent();

@@ -48,6 +48,7 @@ namespace no.telsavia.handterminal
         private DateTime backpressedLast;
         private MainToolbar toolbar;
         private SyncStatusBroadCastReceiver syncStatusReceiver;
+        private UpdateAviableReceiver updateReceiver;
         private BarCodeScannerHelper barcodeHelper;
         /// <summary>
         /// Empty means the terminal is not blocked. HandleAppStatus sets it from the device record,
@@ -151,14 +152,15 @@ namespace no.telsavia.handterminal
                 var product = AndroidContext.GetInstance().Product.GetFromBarCode(correctBarcode);
 
                 // When no product matches the barcode, a gong sound plays and CustomMessageDialog
-                // is shown with the scanned barcode.
+                // is shown with the scanned barcode; the menu stays.
                 if(product == null)
                 {
                     MediaPlayer mediaPlayer = MediaPlayer.Create(this, Resource.Raw.chinesegong);
+                    mediaPlayer.Completion += (s, a) => mediaPlayer.Release();
                     mediaPlayer.Start();
                     CustomMessageDialog messageDialog = new CustomMessageDialog(this, AndroidContext.GetInstance(), barcode);
                     messageDialog.Show(FragmentManager, "Message Dialog");
-
+                    return base.OnKeyMultiple(keyCode, repeatCount, e);
                 }
                 
                 // ProductInfoActivity reads this static value in OnCreate as its starting product.
@@ -215,8 +217,7 @@ namespace no.telsavia.handterminal
         }
 
         /// <summary>
-        /// The sync receiver is kept in a field. The update receiver lives only in this method, and
-        /// the registration keeps it alive.
+        /// Both receivers are kept in fields, so OnDestroy can unregister them.
         /// </summary>
         private void RegisterBroadCastReceivers()
         {
@@ -226,19 +227,19 @@ namespace no.telsavia.handterminal
             RegisterReceiver(syncStatusReceiver, syncStatusReceiver.Filter);
 
             //UpdateAviableReceiver
-            UpdateAviableReceiver updateReceiver = new UpdateAviableReceiver();
+            updateReceiver = new UpdateAviableReceiver();
             updateReceiver.AviableUpdateChecked += UpdateReceiver_AviableUpdateChecked;
             RegisterReceiver(updateReceiver, updateReceiver.Filter);
         }
 
         /// <summary>
-        /// Makes the update tile visible as soon as an update-check broadcast arrives. The
-        /// isUpdateAviable flag is not read.
+        /// Shows the update tile when an update-check broadcast says an update is available, and
+        /// hides it when one says none is.
         /// </summary>
         private void UpdateReceiver_AviableUpdateChecked(object sender, bool isUpdateAviable)
         {
             var btnMainUpdate = FindViewById<LinearLayout>(Resource.Id.btnMainUpdate);
-            btnMainUpdate.Visibility = ViewStates.Visible;
+            btnMainUpdate.Visibility = isUpdateAviable ? ViewStates.Visible : ViewStates.Gone;
         }
 
         private void CampaignBtn_Click(object sender, EventArgs e)
@@ -374,6 +375,13 @@ namespace no.telsavia.handterminal
         protected override void OnPause()
         {
             base.OnPause();
+        }
+
+        protected override void OnDestroy()
+        {
+            UnregisterReceiver(syncStatusReceiver);
+            UnregisterReceiver(updateReceiver);
+            base.OnDestroy();
         }
 
         /// <summary>

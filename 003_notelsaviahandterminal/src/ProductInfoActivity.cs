@@ -171,6 +171,7 @@ namespace no.telsavia.handterminal
                 if (product == null)
                 {
                     MediaPlayer mediaPlayer = MediaPlayer.Create(this, Resource.Raw.chinesegong);
+                    mediaPlayer.Completion += (s, a) => mediaPlayer.Release();
                     mediaPlayer.Start();
                     CustomMessageDialog messageDialog = new CustomMessageDialog(this, AndroidContext.GetInstance(), barcode);
                     messageDialog.Show(FragmentManager, "Message Dialog");

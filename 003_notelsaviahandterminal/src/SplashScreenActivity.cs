@@ -1,9 +1,9 @@
 /*
  * Launcher screen that runs the startup steps in order, shows each step's status text, and then
- * always opens the main menu. DoStartupCheck is called directly from OnCreate, so its steps and
- * sleeps run before OnCreate returns. The steps are: request permissions, delete the update file,
- * get the shared context, check the database, make sure a device ID is stored, then read the
- * highest transaction ID from the cloud. An exception stops the remaining steps, and its message
+ * always opens the main menu. DoStartupCheck runs on a worker thread started from OnCreate, so
+ * its steps and sleeps do not hold up the UI thread. The steps are: request permissions, delete
+ * the update file, get the shared context, check the database, make sure a device ID is stored,
+ * then read the highest transaction ID from the cloud. An exception stops the remaining steps, and its message
  * is shown for five seconds. The finally block then starts the sync service and the main menu.
  * Three process-wide exception hooks report errors to the web log, to the context when it exists,
  * to a file and to logcat.
@@ -49,7 +49,7 @@ namespace no.telsavia.handterminal
 
             var toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
             SetActionBar(toolbar);
-            DoStartupCheck(UpdateStatusText, StartUpComplete);
+            new Thread(() => DoStartupCheck(UpdateStatusText, StartUpComplete)).Start();
         }
 
         void DoStartupCheck(Action<string> statusText, Action completeAction)
@@ -118,13 +118,11 @@ namespace no.telsavia.handterminal
                 // again. The loop ends only on a valid ID or an exception.
                 if (deviceID == null || deviceID == 0)
                 {
-                    Android.Widget.Toast.MakeText(Android.App.Application.Context, "Får ikke hentet smartterminal-ID. Sjekk nettverksforbindelsen", ToastLength.Long).Show();
+                    RunOnUiThread(() => Android.Widget.Toast.MakeText(Android.App.Application.Context, "Får ikke hentet smartterminal-ID. Sjekk nettverksforbindelsen", ToastLength.Long).Show());
                     System.Threading.Thread.Sleep(10000);
                 }
                 else
                 {
-                    // If this returns null, the cast to int below throws, and DoStartupCheck's
-                    // catch ends startup.
                     int? chainStoreID = service.GetChainStoreIDByDeviceID((int)deviceID);
                     // A new local row is inserted only when none exists yet; in both cases the ID
                     // is then written by the Update below.
@@ -134,7 +132,7 @@ namespace no.telsavia.handterminal
                         device = new DTOLibrary.Device.DeviceDTO();
                         device.Alias = "";
                         device.AppVersion = 0;
-                        device.ChainStoreID = (int)chainStoreID;
+                        device.ChainStoreID = chainStoreID.GetValueOrDefault();
                         device.HardwareID = context.UniqueDeviceID;
                         device.ID = (int)deviceID;
                         device.Model = "";
@@ -293,12 +291,11 @@ namespace no.telsavia.handterminal
         {
             LogWeb.ExceptionLog.Instance().SendToWebLog(new LogWeb.ErrorMessageArgs(new LogWeb.ProgramInfo(), e.ExceptionObject as Exception));
             if (tsContext != null)
-                tsContext.SendError(e?.ToString());
+                tsContext.SendError(e.ExceptionObject?.ToString());
 
-            ExceptionFileWriter.LogText(e.ToString());
+            ExceptionFileWriter.LogText(e.ExceptionObject?.ToString());
             ExceptionFileWriter.ToLogUnhandledException(new System.Exception("CurrentDomainOnUnhandledException", e.ExceptionObject as Exception));
-            // The args object's own text is logged here, not the exception's text.
-            Android.Util.Log.WriteLine(Android.Util.LogPriority.Error, "TelsaVia", e?.ToString());
+            Android.Util.Log.WriteLine(Android.Util.LogPriority.Error, "TelsaVia", e.ExceptionObject?.ToString());
         }
 
         /// <summary>

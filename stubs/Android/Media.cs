@@ -1,4 +1,6 @@
-// Stand-in for Android: Android.Media as plain C# objects. Sounds are not played; the host prints their names.
+// Stand-in for Android: Android.Media as plain C# objects. Sounds are not played; the host prints their names,
+// and a player completes at once.
+using System;
 using Android.Content;
 using Android.Host;
 
@@ -13,7 +15,15 @@ namespace Android.Media
         /// <summary>Never null: a raw id without a file still gives a player (it only prints the name).</summary>
         public static MediaPlayer Create(Context context, int resid) => new MediaPlayer(ResourceTable.Current.Name(resid, "raw") ?? "#" + resid);
 
-        public void Start() => DeviceHost.Current?.Sound(name);
+        public event EventHandler Completion;
+
+        public void Start()
+        {
+            DeviceHost.Current?.Sound(name);
+            Completion?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Release() { }
     }
 
     public enum Orientation

@@ -61,14 +61,7 @@ namespace no.telsavia.handterminal.Adapters
             TextView date = view.FindViewById<TextView>(Resource.Id.historyProductTime);
             TextView amount = view.FindViewById<TextView>(Resource.Id.historyProductCount);
             LinearLayout historyLayout = view.FindViewById<LinearLayout>(Resource.Id.stocktakingHistoryLayout);
-            if (position == 0)
-            {
-                odd = false;
-            }
-            else
-            {
-                odd = !odd;
-            }
+            odd = position % 2 == 1;
             if (odd)
             {
                 historyLayout.Background = view.Context.GetDrawable(Resource.Drawable.history_item_odd_background);

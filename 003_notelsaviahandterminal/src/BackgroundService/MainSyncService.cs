@@ -45,6 +45,7 @@ namespace no.telsavia.handterminal.BackgroundService
 
         public override void OnDestroy()
         {
+            timer.Dispose();
             base.OnDestroy();
         }
 
@@ -105,7 +106,7 @@ namespace no.telsavia.handterminal.BackgroundService
                         {
                             Alias = "",
                             AppVersion = 0,
-                            ChainStoreID = chainStoreId.Value,
+                            ChainStoreID = chainStoreId.GetValueOrDefault(),
                             HardwareID = context.UniqueDeviceID,
                             ID = (int)deviceId,
                             Model = "",
@@ -122,7 +123,7 @@ namespace no.telsavia.handterminal.BackgroundService
                     break;  // So we dont need to sleep before continuing.
                 }
 
-                Android.Widget.Toast.MakeText(global::Android.App.Application.Context, "Får ikke hentet smartterminal-ID. Sjekk nettverksforbindelsen", Android.Widget.ToastLength.Long).Show();
+                new Handler(Looper.MainLooper).Post(() => Android.Widget.Toast.MakeText(global::Android.App.Application.Context, "Får ikke hentet smartterminal-ID. Sjekk nettverksforbindelsen", Android.Widget.ToastLength.Long).Show());
                 Thread.Sleep(10000);
             }
         }

@@ -237,6 +237,7 @@ namespace no.telsavia.handterminal.BaseActivity
                         AndroidContext.CurrentProductUpdated -= CurrentProductUpdated;
                         EventSubscribed = false;
                     }
+                    UnregisterReceiver(syncStatusReceiver);
                     Finish();
                     terminateActivity = true;
                     return;
@@ -247,9 +248,10 @@ namespace no.telsavia.handterminal.BaseActivity
                 context.RegisterList.Update(startDTO, startID);
                 RunTransactionService();
             }
-            else
+            else if (source.Count == 0)
             {
-                // Resuming reads the saved lines of the open group through the subclass hook.
+                // Resuming reads the saved lines of the open group through the subclass hook,
+                // unless the history was already restored from the bundle.
                 registered = GetFromGroupID(GroupID);
             }
 
@@ -412,7 +414,9 @@ namespace no.telsavia.handterminal.BaseActivity
 
             if (currentProduct == null)
             {
-                MediaPlayer.Create(this, Resource.Raw.BarcodeNotFound).Start();
+                MediaPlayer player = MediaPlayer.Create(this, Resource.Raw.BarcodeNotFound);
+                player.Completion += (s, a) => player.Release();
+                player.Start();
                 new CustomMessageDialog(this, AndroidContext.GetInstance(), barcodeEvent.BarCode).Show(FragmentManager, "Message Dialog");
                 // The previous shared product is restored so that later adds still use the last
                 // valid scan.

@@ -27,7 +27,7 @@ namespace no.telsavia.handterminal.Components
             }
             catch (Exception)
             {
-                highestGroupID = 0;
+                highestGroupID = null;
             }
 
             if (highestGroupID.HasValue)

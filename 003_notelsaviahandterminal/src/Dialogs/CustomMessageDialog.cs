@@ -61,7 +61,9 @@ namespace no.telsavia.handterminal.Dialogs
             if (barcodeHelper.ReadInput(e, out _))
             {
                 // play sound
-                MediaPlayer.Create(callerActivity, Resource.Raw.Barcode_readed).Start();
+                MediaPlayer player = MediaPlayer.Create(callerActivity, Resource.Raw.Barcode_readed);
+                player.Completion += (s, a) => player.Release();
+                player.Start();
                 // set values
                 barcode = e.Characters;
                 SimpleProduct testProduct = context.Product.GetFromBarCode(barcode);

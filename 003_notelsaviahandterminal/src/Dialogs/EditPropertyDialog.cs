@@ -144,7 +144,7 @@ namespace no.telsavia.handterminal.Dialogs
 
         private void PropertyValue_Changed(object sender, AfterTextChangedEventArgs e)
         {
-            if (etPropertyValue.Text.Length > 0 && decimal.Parse(etPropertyValue.Text.Replace(".", ",")) != currentProduct.IndicativePrice)
+            if (etPropertyValue.Text.Length > 0 && (!decimal.TryParse(etPropertyValue.Text.Replace(".", ","), out decimal price) || price != currentProduct.IndicativePrice))
                 cbUseIndicativePrice.Checked = false;
 
             // Reset cursor to end of text

@@ -18,6 +18,7 @@ namespace no.telsavia.handterminal.Dialogs
         EditText etTextValue;
         Button btnOk, btnCancel;
         string heading, description;
+        bool closeReported;
 
         public event Action<string, bool> DialogDismissed;
 
@@ -32,10 +33,9 @@ namespace no.telsavia.handterminal.Dialogs
             var view = inflater.Inflate(Resource.Layout.fragment_inputdialog, container, false);
             InitControls(view);
 
-            while (!etTextValue.HasFocus)
+            if (!etTextValue.HasFocus)
             {
                 etTextValue.RequestFocus();
-                Thread.Sleep(1000);
             }
 
             return view;
@@ -77,17 +77,21 @@ namespace no.telsavia.handterminal.Dialogs
             var button = sender as Button;
             if (Resources.GetResourceEntryName(button.Id) == "btnCancel")
             {
+                closeReported = true;
                 DialogDismissed?.Invoke("", false);
                 Dismiss();
                 return;
             }
 
+            closeReported = true;
             DialogDismissed?.Invoke(etTextValue.Text, true);
         }
 
         public override void OnDismiss(Content.IDialogInterface dialog)
         {
-            DialogDismissed?.Invoke("", false);
+            if (!closeReported)
+                DialogDismissed?.Invoke("", false);
+            base.OnDismiss(dialog);
         }
     }
 }

@@ -124,7 +124,7 @@ namespace no.telsavia.handterminal.Fragments
 
                     if (compareValue.Contains("Kr"))
                     {
-                        compareValue = compareValue.Replace("Kr ", "");
+                        compareValue = compareValue.Replace("Kr ", "").Replace(".", ",");
                         compareValue = compareValue.Trim();
                         decimal.TryParse(compareValue, out cValue);
 
@@ -137,7 +137,7 @@ namespace no.telsavia.handterminal.Fragments
 
                     else if (compareValue.Contains("%"))
                     {
-                        compareValue = compareValue.Replace(" %", "");
+                        compareValue = compareValue.Replace(" %", "").Replace(".", ",");
                         compareValue = compareValue.Trim();
                         decimal.TryParse(compareValue, out cValue);
 
@@ -195,6 +195,7 @@ namespace no.telsavia.handterminal.Fragments
             if(currentProduct == null)
             {
                 MediaPlayer player = MediaPlayer.Create(Application.Context, Resource.Raw.granted);
+                player.Completion += (s, a) => player.Release();
                 player.Start();
 
                 var dia = new CustomMessageDialog(Activity, this.context, barcode);
@@ -266,12 +267,12 @@ namespace no.telsavia.handterminal.Fragments
         {
             EditText editText = null;
 
-            if (Resources.GetResourceEntryName(v.Id) == "etNewValue")
+            if (Resources.GetResourceEntryName(v.Id) == "etNewPrice")
                 editText = v as EditText;
 
             if (e.Action == KeyEventActions.Down)
             {
-                if (editText != null)
+                if (editText != null && e.UnicodeChar != 0)
                 {
                     String value = editText.Text.Insert(editText.SelectionStart, ((char)e.UnicodeChar).ToString());
                     decimal result;

@@ -50,6 +50,7 @@ namespace no.telsavia.handterminal.Fragments
         public Fragment GetPreviousFragment()
         {
             currentFragment = stack.GetPreviourFragment();
+            currentIndex = fragments.IndexOf(currentFragment);
             return currentFragment;
         }
 

@@ -19,7 +19,7 @@ namespace no.telsavia.handterminal.Fragments
 
         public AndroidX.Fragment.App.Fragment GetPreviourFragment()
         {
-            return fragmentStack.Pop();
+            return fragmentStack.Count > 0 ? fragmentStack.Pop() : null;
         }
     }
 }

@@ -75,9 +75,11 @@ namespace no.telsavia.handterminal.Fragments
             get
             {
                 if(productActions == null)
+                {
                     productActions = new ProductActionsFragment();
+                    productActions.ActionButtonClicked += ProductActions_ActionButtonClicked;
+                }
                 currentFragment = productActions;
-                productActions.ActionButtonClicked += ProductActions_ActionButtonClicked;
                 return productActions;
             }
         }

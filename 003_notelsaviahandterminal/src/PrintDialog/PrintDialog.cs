@@ -109,7 +109,7 @@ namespace no.telsavia.handterminal.PrintDialog
 
         void PrintTemplateDialog_Completed(PrinterSettings settings)
         {
-            if (settings.Template == null && this.printerSettings.Template == null)
+            if (settings.Template.GetValueOrDefault() == 0 && this.printerSettings.Template.GetValueOrDefault() == 0)
             {
                 Dismiss();
             }

@@ -60,7 +60,8 @@ namespace no.telsavia.handterminal.ProductSearch
         {
             if (searchTask != null)
             {
-                searchTask.Dispose();
+                if (searchTask.IsCompleted)
+                    searchTask.Dispose();
                 searchTask = null;
             }
             if (etSearchText.Text.Length > 0)

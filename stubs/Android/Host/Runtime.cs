@@ -61,7 +61,10 @@ namespace Android.Host
                     var intent = new Intent(AppContext, launcher).SetFlags(ActivityFlags.NewTask);
                     booting = true;
                     Looper.Post(() => Launch(intent));
-                    WaitIdle(TimeSpan.FromMinutes(5));
+                    // The launcher activity may hand over from a worker thread: wait until it has.
+                    var end = DateTime.UtcNow.AddMinutes(5);
+                    while (WaitIdle(TimeSpan.FromMinutes(5)) && TopActivity?.GetType() == launcher && DateTime.UtcNow < end)
+                        System.Threading.Thread.Sleep(50);
                 }
                 finally
                 {
@@ -210,13 +213,13 @@ namespace Android.Host
             if (a.State == ActivityState.Paused || a.State == ActivityState.Started) Stop(a);
             lock (dialogs) dialogs.RemoveAll(d => { if (d.Owner != a) return false; d.IsShowing = false; return true; });
             Fragments.Dispatch(a, ActivityState.Destroyed);
-            lock (receivers)
-                if (receivers.RemoveAll(r => r.Context == a) > 0)
-                    WriteLog(LogPriority.Error, "ActivityThread", $"Activity {a.GetType().FullName} has leaked IntentReceiver that was originally registered here. Are you missing a call to unregisterReceiver()?");
             a.State = ActivityState.Destroyed;
             a.IsFinishing = true;
             lock (stack) stack.Remove(a);
             a.CallDestroy();
+            lock (receivers)
+                if (receivers.RemoveAll(r => r.Context == a) > 0)
+                    WriteLog(LogPriority.Error, "ActivityThread", $"Activity {a.GetType().FullName} has leaked IntentReceiver that was originally registered here. Are you missing a call to unregisterReceiver()?");
         }
 
         internal void FinishActivity(Activity a) => Looper.Post(() => Finished(a));
