@@ -49,10 +49,10 @@ namespace BusinessLibrary.Products {
         /// <summary>
         /// Gets the simple product for the provided id
         /// </summary>
-        /// <param name="iD">The internal ID to find a product for</param>
+        /// <param name="id">The internal ID to find a product for</param>
         /// <returns>The found product, else null</returns>
-        public SimpleProduct Get(int iD) {
-            current = repository.Get(iD);
+        public SimpleProduct Get(int id) {
+            current = repository.Get(id);
             return current;
         }
 

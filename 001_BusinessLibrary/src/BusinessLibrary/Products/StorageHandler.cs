@@ -32,9 +32,9 @@ namespace BusinessLibrary.Products {
         /// <summary>
         /// Gets the storage no for the specified storage
         /// </summary>
-        /// <param name="supplierName">The name of the storage</param>
-        public int? GetStorageNoFromStorageName(string supplierName) {
-            return this.repository.GetStorageNoFromStorageName(supplierName);
+        /// <param name="storageName">The name of the storage</param>
+        public int? GetStorageNoFromStorageName(string storageName) {
+            return this.repository.GetStorageNoFromStorageName(storageName);
         }
     }
 }

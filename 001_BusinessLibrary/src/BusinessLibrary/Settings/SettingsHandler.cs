@@ -51,10 +51,10 @@ namespace BusinessLibrary.Settings {
         /// <summary>
         /// Returns a settings row from database matching the specified ID
         /// </summary>
-        /// <param name="iD"></param>
+        /// <param name="id"></param>
         /// <returns></returns>
-        public SettingsDTO Get(int iD) {
-            return this.repository.GetByID(iD);
+        public SettingsDTO Get(int id) {
+            return this.repository.GetByID(id);
         }
 
         /// <summary>

@@ -180,26 +180,26 @@ namespace BusinessLibrary.Transactions {
             Delete(transaction);
         }
 
-        public int Insert(ActionDTO start, string actionID) {
-            Transaction transaction = ToTransaction(start, new Transaction());
+        public int Insert(ActionDTO actionDTO, string actionID) {
+            Transaction transaction = ToTransaction(actionDTO, new Transaction());
             transaction.ActionID = actionID;
             Insert(transaction);
             return transaction.ID;
         }
 
-        public void Update(ActionDTO start) {
-            Transaction transaction = ToTransaction(start, new Transaction());
+        public void Update(ActionDTO actionDTO) {
+            Transaction transaction = ToTransaction(actionDTO, new Transaction());
             Update(transaction);
         }
 
-        public void Update(ActionDTO start, string actionID) {
-            Transaction transaction = ToTransaction(start, new Transaction());
+        public void Update(ActionDTO actionDTO, string actionID) {
+            Transaction transaction = ToTransaction(actionDTO, new Transaction());
             transaction.ActionID = actionID;
             Update(transaction);
         }
 
-        public virtual void Delete(ActionDTO start) {
-            Transaction transaction = ToTransaction(start, new Transaction());
+        public virtual void Delete(ActionDTO actionDTO) {
+            Transaction transaction = ToTransaction(actionDTO, new Transaction());
             Delete(transaction);
         }
         public void Insert(EndDTO endDTO, TsLibrary.Enum.BaseListEnum baseListType) {
@@ -213,8 +213,8 @@ namespace BusinessLibrary.Transactions {
             Update(transaction);
         }
 
-        public virtual void Delete(EndDTO start, TsLibrary.Enum.BaseListEnum baseListType) {
-            Transaction transaction = ToTransaction(start, new Transaction(), baseListType);
+        public virtual void Delete(EndDTO endDTO, TsLibrary.Enum.BaseListEnum baseListType) {
+            Transaction transaction = ToTransaction(endDTO, new Transaction(), baseListType);
             Delete(transaction);
         }
     }

@@ -218,7 +218,7 @@ namespace BusinessLibrary.Transactions {
         /// <param name="amount">The amounnt ordered</param>
         /// <param name="isAdded">Shows if the action is a add action</param>
         /// <returns>The new transaction purchase order action</returns>
-        public Transaction CreatePurchaseOrderction(int detailID, decimal amount, bool isAdded) {
+        public Transaction CreatePurchaseOrderAction(int detailID, decimal amount, bool isAdded) {
             string action = string.Join(delimiter, 
                 new string[] { 
                     detailID.ToString(), 

@@ -48,18 +48,18 @@ namespace BusinessLibrary.Transactions {
             return returnList;
         }
 
-        public void Insert(ActionDTO start) {
-            Transaction transaction = ToTransaction(start, new Transaction());
+        public void Insert(ActionDTO actionDTO) {
+            Transaction transaction = ToTransaction(actionDTO, new Transaction());
             Insert(transaction);
         }
 
-        public void Update(ActionDTO start) {
-            Transaction transaction = ToTransaction(start, new Transaction());
+        public void Update(ActionDTO actionDTO) {
+            Transaction transaction = ToTransaction(actionDTO, new Transaction());
             Update(transaction);
         }
 
-        public virtual void Delete(ActionDTO start) {
-            Transaction transaction = ToTransaction(start, new Transaction());
+        public virtual void Delete(ActionDTO actionDTO) {
+            Transaction transaction = ToTransaction(actionDTO, new Transaction());
             Delete(transaction);
         }
     }
