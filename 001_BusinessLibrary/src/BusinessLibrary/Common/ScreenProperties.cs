@@ -23,8 +23,7 @@ namespace BusinessLibrary.Common
                 // The metrics are fetched again on every read rather than cached, so each value
                 // reflects the resources' metrics at call time.
                 var displayMetrics = context.Resources.DisplayMetrics;
-                var pixelsToDp = PixelsToDp(displayMetrics.WidthPixels, displayMetrics);
-                return pixelsToDp;
+                return PixelsToDp(displayMetrics.WidthPixels, displayMetrics);
             }
         }
 
@@ -33,8 +32,7 @@ namespace BusinessLibrary.Common
             get
             {
                 var displayMetrics = context.Resources.DisplayMetrics;
-                var pixelsToDp = PixelsToDp(displayMetrics.HeightPixels, displayMetrics);
-                return pixelsToDp;
+                return PixelsToDp(displayMetrics.HeightPixels, displayMetrics);
             }
         }
     }

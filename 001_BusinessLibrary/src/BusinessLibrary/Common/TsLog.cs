@@ -32,9 +32,7 @@ namespace BusinessLibrary.Common
 
         public static void LogError(string className, Exception ex)
         {
-            string Ex = ex.ToString();
-
-            LogError(className, Ex);
+            LogError(className, ex.ToString());
         }
 
         public static void LogError(string className, string text)

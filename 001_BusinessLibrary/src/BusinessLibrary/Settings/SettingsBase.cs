@@ -40,7 +40,7 @@ namespace BusinessLibrary.Settings {
         /// </summary>
         /// <param name="name">Name of setting</param>
         /// <param name="defaultValue">Default return value if the setting is not found</param>
-        internal decimal? ReadDecimal<T>(string name, decimal? defaultValue) {
+        internal decimal? ReadDecimal(string name, decimal? defaultValue) {
 
             SettingsDTO settingsItem = Handler.Get(name);
             if (settingsItem != null) {

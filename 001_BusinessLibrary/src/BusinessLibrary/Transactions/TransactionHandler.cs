@@ -80,7 +80,7 @@ namespace BusinessLibrary.Transactions {
             if (value == null) {
                 return false;
             }
-            return value == "1" ? true : false;
+            return value == "1";
         }
 
         protected decimal ToDecimal(string value) {
@@ -317,7 +317,7 @@ namespace BusinessLibrary.Transactions {
 
         private bool IsOnline() {
             try {
-                return CrossConnectivity.Current.IsConnected ? true : false; 
+                return CrossConnectivity.Current.IsConnected;
             }
             catch(Exception) {
                 return false;
@@ -353,8 +353,7 @@ namespace BusinessLibrary.Transactions {
         /// </summary>
         /// <returns></returns>
         public int GetNumLinesLastQue() {
-            int tmp = this.repository.GetNumLinesLastQue();
-            return tmp;
+            return this.repository.GetNumLinesLastQue();
         }
     }
 }

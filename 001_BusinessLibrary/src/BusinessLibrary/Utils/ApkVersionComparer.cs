@@ -59,7 +59,7 @@ namespace BusinessLibrary.Utils
 
             return packageInfo != null
                 ? new ApkInfo(packageInfo)
-                : (ApkInfo?)null;
+                : null;
         }
 
         private readonly struct ApkInfo

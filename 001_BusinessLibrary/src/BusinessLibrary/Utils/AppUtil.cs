@@ -16,9 +16,7 @@ namespace BusinessLibrary.Utils
         {
             var context = Application.Context;
 
-            var versionCode = context.PackageManager.GetPackageInfo(context.PackageName, 0).VersionCode;
-            
-            return versionCode;
+            return context.PackageManager.GetPackageInfo(context.PackageName, 0).VersionCode;
         }
     }
 }

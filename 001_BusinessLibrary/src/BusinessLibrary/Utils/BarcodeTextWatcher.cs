@@ -1,9 +1,9 @@
-  /*
-   * Raises BarcodeScanned when a single change to a text field inserts exactly 13 characters. It
-   * passes the text from before the change and the text from the change start onward.
-   * BeforeTextChanged captures the earlier text, since Android calls it ahead of OnTextChanged.
-   */
-  using Android.Text;
+/*
+ * Raises BarcodeScanned when a single change to a text field inserts exactly 13 characters. It
+ * passes the text from before the change and the text from the change start onward.
+ * BeforeTextChanged captures the earlier text, since Android calls it ahead of OnTextChanged.
+ */
+using Android.Text;
 using Java.Lang;
 using System;
 using BusinessLibrary.Events;
