@@ -35,8 +35,6 @@ namespace DTOLibrary
 
         public const string PRODUCTCHANGE_ID = "Endring";
 
-        public const string CAMPAIN_ID = "Kampanje";
-
         public const string COMPLAINT_ID = "Reklamasjon";
 
         public const string QUEBUSTING_ID = "Kasse";

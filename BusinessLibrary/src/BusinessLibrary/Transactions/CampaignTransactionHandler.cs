@@ -9,7 +9,7 @@ namespace BusinessLibrary.Transactions {
     /// </summary>
     public class CampaignTransactionHandler : TypeTransactionHandler<CampaignTransactionDTO> {
 
-        public CampaignTransactionHandler(DBContext dbContext) : base(dbContext, Transaction.CAMPAIN_ID) {
+        public CampaignTransactionHandler(DBContext dbContext) : base(dbContext, Transaction.CAMPAIGN_ID) {
         }
 
         public override Transaction ToTransaction(CampaignTransactionDTO dto, Transaction transaction) {
