@@ -10,9 +10,9 @@ namespace TelsaVia.Handterminal.DataLayer.Repositories
     {
         public DeviceRepository(SQLiteConnection connection) : base(connection) { }
 
-        public DeviceDTO Get(int ID)
+        public DeviceDTO Get(int id)
         {
-            return ToDTO(AllQueryable.FirstOrDefault(d => d.ID == ID));
+            return ToDTO(AllQueryable.FirstOrDefault(d => d.ID == id));
         }
         public DeviceDTO GetDevice()
         {

@@ -77,11 +77,11 @@ namespace TelsaVia.Handterminal.DataLayer.Repositories
 
         public Transaction GetOpenStartTransaction(string startID,string endID)
         {
-            var sult_Start_Transactions = AllQueryable.Where(t => t.ActionID == startID && t.GroupID != null).ToList();
+            var startTransactions = AllQueryable.Where(t => t.ActionID == startID && t.GroupID != null).ToList();
             var endTransactions = AllQueryable.Where(t => t.ActionID == endID && t.GroupID != null).ToList();
 
 
-            var startResult = sult_Start_Transactions.Where(startTransaction => !endTransactions.Select(e => e.GroupID).Contains(startTransaction.GroupID)).OrderByDescending(startTransaction => startTransaction.GroupID);
+            var startResult = startTransactions.Where(startTransaction => !endTransactions.Select(e => e.GroupID).Contains(startTransaction.GroupID)).OrderByDescending(startTransaction => startTransaction.GroupID);
             ToDTO(startResult);
 
             return this.ToDTO(startResult.FirstOrDefault());
