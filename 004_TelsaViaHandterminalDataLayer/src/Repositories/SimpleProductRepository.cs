@@ -133,17 +133,14 @@ namespace TelsaVia.Handterminal.DataLayer.Repositories
         }
         public SimpleProduct Get (int id)
         {
-            var entity = AllQueryable.FirstOrDefault(p => p.ID == id);
-            return ToDTO(entity);
+            return ToDTO(AllQueryable.FirstOrDefault(p => p.ID == id));
         }
         public SimpleProduct GetFromDetailID (int detailID)
         {
-            var entity = AllQueryable.FirstOrDefault(p => p.DetailID == detailID);
-            return ToDTO(entity);
+            return ToDTO(AllQueryable.FirstOrDefault(p => p.DetailID == detailID));
         }
         public List<SimpleProduct> GetFromSearch(string searchText, bool expired)
         {
-            var expirednNum = expired ? 1 : 0;
             var searchTextSplitted = searchText.ToUpper().Split(' ', StringSplitOptions.None);
             var products = AllQueryable.Select(product => product);
             foreach (var searchWord in searchTextSplitted)
@@ -155,7 +152,7 @@ namespace TelsaVia.Handterminal.DataLayer.Repositories
                 r.SupplierProductNo.ToUpper().Contains(searchWord));
             }
 
-            if (expirednNum == 0)
+            if (!expired)
             {
                 products = products.Where(p => p.Expired == 0 && p.Inactive == 0 && p.Deleted == 0);
             }

@@ -18,8 +18,7 @@ namespace TelsaVia.Handterminal.DataLayer.Repositories
 
         public Transaction Get(int id)
         {
-            TransactionEntity t = AllQueryable.SingleOrDefault(p => p.ID == id);
-            return ToDTO(t);
+            return ToDTO(AllQueryable.SingleOrDefault(p => p.ID == id));
         }
 
         public List<Transaction> GetFromGroupID(string actionID, int groupID)
