@@ -91,7 +91,7 @@ namespace no.telsavia.handterminal
         void AddFragments()
         {
             ComplementaryReasonchoiceFragment reasonFragment = ComplementaryReasonchoiceFragment.NewInstance(tsContext.Product.GetCurrent());
-            reasonFragment.SendAction += ReasonFragmetn_SendAction;
+            reasonFragment.SendAction += ReasonFragment_SendAction;
             ComplementaryCommentaryFragment commentaryFrag = ComplementaryCommentaryFragment.NewInstance(tsContext.Product.GetCurrent());
             commentaryFrag.SendAction += CommentaryFrag_SendAction;
             ComplaintPictureFragment pictureFrag = ComplaintPictureFragment.NewInstance(tsContext.Product.GetCurrent());
@@ -104,12 +104,12 @@ namespace no.telsavia.handterminal
             fragmentHandler.AddFragment(amountFrag);
         }
 
-        void AmountFrag_SendAction(object arg1, object arg2)
+        void AmountFrag_SendAction(object sender, object value)
         {
             decimal result = 0;
             // Amount changes only when the text parses in the current culture; for example "3"
             // gives 3, while null or "abc" leaves the old value.
-            if (decimal.TryParse(arg2?.ToString(), out result))
+            if (decimal.TryParse(value?.ToString(), out result))
                 currentComplaint.Amount = result;
 
             // The summary is created only now, so it is given the complaint after all earlier
@@ -121,7 +121,7 @@ namespace no.telsavia.handterminal
             NextFragment();
         }
 
-        void SummaryFrag_SendAction(object arg1, object arg2)
+        void SummaryFrag_SendAction(object sender, object value)
         {
             ShowMessage("Reklamasjon er sendt");
 
@@ -133,22 +133,22 @@ namespace no.telsavia.handterminal
             InitView();
         }
 
-        void PictureFrag_SendAction(object arg1, object arg2)
+        void PictureFrag_SendAction(object sender, object value)
         {
             currentComplaint.Pictures.Add(new byte[1]);
             NextFragment();
         }
 
-        void CommentaryFrag_SendAction(object arg1, object arg2)
+        void CommentaryFrag_SendAction(object sender, object value)
         {
             // A null argument gives a null Memo instead of throwing.
-            currentComplaint.Memo = arg2?.ToString();
+            currentComplaint.Memo = value?.ToString();
             NextFragment();
         }
 
-        void ReasonFragmetn_SendAction(object arg1, object arg2)
+        void ReasonFragment_SendAction(object sender, object value)
         {
-            currentComplaint.Reason = arg2?.ToString();
+            currentComplaint.Reason = value?.ToString();
             NextFragment();
         }
 

@@ -33,7 +33,7 @@ namespace no.telsavia.handterminal
                 return topContainer ?? (topContainer = FindViewById<FrameLayout>(Resource.Id.topContainer));
             }
         }
-        protected FrameLayout BopContainer
+        protected FrameLayout BotContainer
         {
             get
             {

@@ -78,12 +78,12 @@ namespace no.telsavia.handterminal
         }
 
         /// <summary>
-        /// arg2 is false when the close dialog was cancelled, and then nothing happens. arg1
+        /// confirmed is false when the close dialog was cancelled, and then nothing happens. comment
         /// becomes the basket's closing comment.
         /// </summary>
-        protected override void Activity_Close(string arg1, bool arg2)
+        protected override void Activity_Close(string comment, bool confirmed)
         {
-            if (!arg2)
+            if (!confirmed)
             {
                 return;
             }
@@ -93,7 +93,7 @@ namespace no.telsavia.handterminal
             EndRegisteredDTO endTransaction = EndTransaction(GroupID);
             endTransaction.LineCount = LineCount;
             endTransaction.EndDateTime = DateTime.Now;
-            endTransaction.Comment = arg1;
+            endTransaction.Comment = comment;
 
             context.RegisterList.Update(endTransaction, "KasseSlutt", BaseListEnum.Kasse);
             // The transaction service runs after the save and before Finish, so the closed basket

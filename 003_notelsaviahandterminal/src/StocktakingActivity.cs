@@ -64,12 +64,12 @@ namespace no.telsavia.handterminal
         }
 
         /// <summary>
-        /// arg1 is the comment typed in the close dialog and arg2 tells whether it was confirmed. A
+        /// comment is the text typed in the close dialog and confirmed tells whether it was confirmed. A
         /// cancel leaves the count open and the screen stays.
         /// </summary>
-        protected override void Activity_Close(string arg1, bool arg2)
+        protected override void Activity_Close(string comment, bool confirmed)
         {
-            if (!arg2)
+            if (!confirmed)
             {
                 return;
             }
@@ -77,7 +77,7 @@ namespace no.telsavia.handterminal
             EndRegisteredDTO endTransaction = EndTransaction(GroupID);
             endTransaction.LineCount = LineCount;
             endTransaction.EndDateTime = DateTime.Now;
-            endTransaction.Comment = arg1;
+            endTransaction.Comment = comment;
 
             context.RegisterList.Update(endTransaction, Transaction.STOCKTAKING_END_ID, BaseListEnum.Telling);
             RunTransactionService();

@@ -63,10 +63,10 @@ namespace no.telsavia.handterminal.BackgroundService
 
             DeviceDTO localDevice = context.Device.Get((int)this.deviceID);
             bool blockStateHasChanged = HasBlockedStateChanged(remoteDevice.BlockedState, localDevice?.BlockedState);
-            byte[] newRowVersion = localDevice != null ? ByteArrayUtils.StringToByteArray(localDevice.RowVersion) : null;
+            byte[] localRowVersion = localDevice != null ? ByteArrayUtils.StringToByteArray(localDevice.RowVersion) : null;
             byte[] remoteRowVersion = remoteDevice != null ? ByteArrayUtils.StringToByteArray(remoteDevice.RowVersion) : null;
 
-            if (new ByteArrayUtils().Compare(newRowVersion, remoteRowVersion) < 0)
+            if (new ByteArrayUtils().Compare(localRowVersion, remoteRowVersion) < 0)
             {
                 if (localDevice != null)
                     context.Device.Update(remoteDevice);

@@ -282,13 +282,13 @@ namespace no.telsavia.handterminal.BaseActivity
         /// Empty by default; subclasses override this to act when the campaign completion dialog
         /// closes.
         /// </summary>
-        protected virtual void CampaignActivity_Close(string arg1, string arg2, string arg3)
+        protected virtual void CampaignActivity_Close(string campaignName, string startDate, string endDate)
         {
         }
         /// <summary>
         /// Empty by default; subclasses override this to act when the comment dialog is dismissed.
         /// </summary>
-        protected virtual void Activity_Close(string arg1, bool arg2)
+        protected virtual void Activity_Close(string comment, bool confirmed)
         {
         }
 

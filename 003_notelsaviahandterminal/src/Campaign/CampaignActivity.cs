@@ -85,9 +85,9 @@ namespace no.telsavia.handterminal.Campaign
             return context.RegisterList.StartNewTransaction("KampanjeStart", highestGroupID);
         }
 
-        protected override void CampaignActivity_Close(string arg1, string arg2, string arg3)
+        protected override void CampaignActivity_Close(string campaignName, string startDate, string endDate)
         {
-            if (arg1 == null || arg1 == "" || arg2 == null || arg3 == null)
+            if (campaignName == null || campaignName == "" || startDate == null || endDate == null)
             {
                 Toast.MakeText(Application.Context, "Kampanjen ble ikke fullført", ToastLength.Long).Show();
                 return;
@@ -95,9 +95,9 @@ namespace no.telsavia.handterminal.Campaign
             var dto = EndTransaction(GroupID);
             dto.LineCount = LineCount;
             dto.EndDateTime = DateTime.Now;
-            dto.Comment = arg1;
-            dto.StartDate = arg2;
-            dto.EndDate = arg3;
+            dto.Comment = campaignName;
+            dto.StartDate = startDate;
+            dto.EndDate = endDate;
 
             context.RegisterList.Update(dto, "KampanjeSlutt", BaseListEnum.Campaign);
             RunTransactionService();

@@ -31,7 +31,7 @@ namespace no.telsavia.handterminal.Dialogs
             var btnPlakatA3   = view.FindViewById<Button>(Resource.Id.dialog_print_etikettA3);
             var btnPlakatA4   = view.FindViewById<Button>(Resource.Id.dialog_print_etikettA4);
             var btnPlakatA5   = view.FindViewById<Button>(Resource.Id.dialog_print_etikettA5);
-            var btnTemplate   = view.FindViewById<Button>(Resource.Id.dialog_print_sløyfe);
+            var btnSløyfe     = view.FindViewById<Button>(Resource.Id.dialog_print_sløyfe);
             var tvTitle       = view.FindViewById<TextView>(Resource.Id.tvHeader);
             var tvDescription = view.FindViewById<TextView>(Resource.Id.tvDescription);
 
@@ -40,7 +40,7 @@ namespace no.telsavia.handterminal.Dialogs
             btnPlakatA3.Click  += Dialog_Click;
             btnPlakatA4.Click  += Dialog_Click;
             btnPlakatA5.Click  += Dialog_Click;
-            btnTemplate.Click  += Dialog_Click;
+            btnSløyfe.Click    += Dialog_Click;
             tvTitle.Text        = title;
             tvDescription.Text  = description;
 

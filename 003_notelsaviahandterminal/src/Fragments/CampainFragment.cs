@@ -98,17 +98,17 @@ namespace no.telsavia.handterminal.Fragments
        
             var et = sender as EditText;
             etNewValue.TextChanged -= NewValue_Changed;
-            String lastChar= "";
+            String barcode= "";
             if (et.Text.Contains("Kr"))
             {
                 et.Text = e.Text.ToString().Substring(0, e.Start);
-                lastChar = e.Text.ToString().Substring(e.Start);
+                barcode = e.Text.ToString().Substring(e.Start);
                 etNewValue.SetSelection(e.Start);
             }
             else
             {
                 et.Text = e.Text.ToString().Substring(0,e.Start) + " %";
-                lastChar = e.Text.ToString().Substring(e.Start, e.Text.Count() - 1 - e.Start);
+                barcode = e.Text.ToString().Substring(e.Start, e.Text.Count() - 1 - e.Start);
                 etNewValue.SetSelection(e.Start);
             }
             etNewValue.TextChanged += NewValue_Changed;
@@ -116,7 +116,7 @@ namespace no.telsavia.handterminal.Fragments
 
             if (NewValueIsLegal(et.Text))
             {
-                SimpleProduct product = this.ProductWithArticleExists(lastChar);
+                SimpleProduct product = this.ProductWithArticleExists(barcode);
                 if (product != null)
                 {
                     string compareValue = et.Text;

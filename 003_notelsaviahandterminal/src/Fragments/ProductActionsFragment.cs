@@ -33,8 +33,8 @@ namespace no.telsavia.handterminal.Fragments
             if(sender.GetType() != typeof(LinearLayout))
                 return;
 
-            var relativeLayoutAction = (LinearLayout)sender;
-            ActionButtonClicked?.Invoke(relativeLayoutAction.Tag.ToString());
+            var actionLayout = (LinearLayout)sender;
+            ActionButtonClicked?.Invoke(actionLayout.Tag.ToString());
         }
     }
 }

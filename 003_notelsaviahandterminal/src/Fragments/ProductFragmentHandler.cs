@@ -230,7 +230,7 @@ namespace no.telsavia.handterminal.Fragments
             RunTransactionService();
         }
 
-        private void ProductEditDialogClosed(string arg1, string arg2)
+        private void ProductEditDialogClosed(string propertyName, string propertyValue)
         {
             if(currentProduct == null)
                 return;
@@ -239,10 +239,10 @@ namespace no.telsavia.handterminal.Fragments
             Type parseType = null;
             foreach(var prop in properties)
             {
-                if(prop.Name == arg1)
+                if(prop.Name == propertyName)
                 {
                     parseType = prop.PropertyType;
-                    prop.SetValue(currentProduct, ParseString(prop.PropertyType, arg2));
+                    prop.SetValue(currentProduct, ParseString(prop.PropertyType, propertyValue));
 
                     UpdateCorrespondingLookupProperty(prop.Name);
                     break;
@@ -260,8 +260,8 @@ namespace no.telsavia.handterminal.Fragments
             var transaction = new ProductChangeDTO();
             transaction.DetailID = currentProduct.DetailID;
             transaction.GroupID = 0;
-            transaction.PropertyName = arg1;
-            transaction.NewValue = ParseString(parseType, arg2);
+            transaction.PropertyName = propertyName;
+            transaction.NewValue = ParseString(parseType, propertyValue);
 
             context.ProductChange.Insert(transaction);
             RunTransactionService();
