@@ -54,7 +54,7 @@ namespace no.telsavia.handterminal.BackgroundService
         }
         private CampaignDTO MapToCampaignDTO(CloudCampaignModel_V6 campaign)
         {
-            CampaignDTO campaignDTO = new CampaignDTO()
+            return new CampaignDTO()
             {
                 CampaignID = campaign.CampaignID,
                 LineID = campaign.LineID,
@@ -63,11 +63,9 @@ namespace no.telsavia.handterminal.BackgroundService
                 CampaignDescription = campaign.CampaignDescription,
                 FromDateTime = campaign.FromDate,
                 ToDateTime = campaign.ToDate,
-                Active = campaign.Active == true && campaign.Deleted != true ? true : false,
+                Active = campaign.Active == true && campaign.Deleted != true,
                 CustomerClub = campaign.CustomerClubOnly
             };
-
-            return campaignDTO;
         }
     }
 }

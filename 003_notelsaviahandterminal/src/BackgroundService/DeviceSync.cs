@@ -42,8 +42,7 @@ namespace no.telsavia.handterminal.BackgroundService
 
             if (device != null)
             {
-                DeviceModel_V6 m = MapDeviceDTOToDeviceModel(device);
-                cloudService.UpdateDeviceInfo(m);
+                cloudService.UpdateDeviceInfo(MapDeviceDTOToDeviceModel(device));
             }
         }
 

@@ -34,8 +34,7 @@ namespace no.telsavia.handterminal.BackgroundService
             if (!ValidateTargetFile(targetFile))
                 return;
 
-            var dw = new Downloader();
-            dw.DownloadFile(url, targetFile);
+            new Downloader().DownloadFile(url, targetFile);
         }
 
         void Log(string text)

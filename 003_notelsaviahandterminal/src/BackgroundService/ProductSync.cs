@@ -96,7 +96,7 @@ namespace no.telsavia.handterminal.BackgroundService
             simpleProduct.Description = product.Description;
             simpleProduct.ProductNo = product.ProductNo;
             simpleProduct.LastSyncronized = DateTime.Now.ToString();
-            simpleProduct.IsNoDiscountProduct = product.IsNoDiscountProduct != null && false != (bool)product.IsNoDiscountProduct ? "Ja" : "Nei";
+            simpleProduct.IsNoDiscountProduct = product.IsNoDiscountProduct != null && false != product.IsNoDiscountProduct ? "Ja" : "Nei";
             simpleProduct.IndicativePrice = product.IndicativePrice ?? 0m;
         }
     }

@@ -107,7 +107,7 @@ namespace no.telsavia.handterminal.BaseActivity
         {
             get
             {
-                return startDTO.GroupID; ;
+                return startDTO.GroupID;
             }
         }
         /// <summary>

@@ -50,11 +50,11 @@ namespace no.telsavia.handterminal.Dialogs
         {
             string resourceName = "";
 
-            if (sender as Button is Button button)
+            if (sender is Button button)
             {
                 resourceName = Resources.GetResourceEntryName(button.Id);
             }
-            else if (sender as EditText is EditText editText)
+            else if (sender is EditText editText)
             {
                 resourceName = Resources.GetResourceEntryName(editText.Id);
             }

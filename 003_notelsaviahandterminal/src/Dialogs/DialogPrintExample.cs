@@ -60,32 +60,32 @@ namespace no.telsavia.handterminal.Dialogs
             Dispose();
 
             var pressedButton = context.Resources.GetResourceEntryName((sender as View).Id);
-            int template = 0;
+            int template = (int)PrinterTemplates.None;
 
             switch (pressedButton)
             {
                 case "dialog_print_hylle":
-                    template = 1;
+                    template = (int)PrinterTemplates.Hylleforkant;
                     break;
 
                 case "dialog_print_prisetikett":
-                    template = 2;
+                    template = (int)PrinterTemplates.Prisetikett;
                     break;
 
                 case "dialog_print_etikettA3":
-                    template = 3;
+                    template = (int)PrinterTemplates.PlakatA3;
                     break;
 
                 case "dialog_print_etikettA4":
-                    template = 4;
+                    template = (int)PrinterTemplates.PlakatA4;
                     break;
 
                 case "dialog_print_etikettA5":
-                    template = 5;
+                    template = (int)PrinterTemplates.PlakatA5;
                     break;
 
                 case "dialog_print_sløyfe":
-                    template = 6;
+                    template = (int)PrinterTemplates.Sløyfeetikett;
                     break;
             }
 

@@ -83,9 +83,7 @@ namespace no.telsavia.handterminal.Dialogs
                     return;
                 }
 
-                var o = listView.GetItemAtPosition(listView.CheckedItemPosition);
-
-                var barcode = o.Cast<HandterminalBarcodeDTO>();
+                var barcode = listView.GetItemAtPosition(listView.CheckedItemPosition).Cast<HandterminalBarcodeDTO>();
                 if (barcode != null)
                 {
                     var myAlertDialogBuilder = new Android.App.AlertDialog.Builder(Activity);

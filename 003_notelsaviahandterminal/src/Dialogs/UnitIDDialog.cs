@@ -60,7 +60,7 @@ namespace no.telsavia.handterminal.Dialogs
                 tvStoreTextValue.SetSingleLine(false);
             }
             if (tvDeviceID != null)
-                tvDeviceID.Text = context.GetDeviceID(Android.App.Application.Context).ToString(); ;
+                tvDeviceID.Text = context.GetDeviceID(Android.App.Application.Context).ToString();
 
             if (etUnitName != null)
                 etUnitName.Text = this.context.Settings.DeviceName;

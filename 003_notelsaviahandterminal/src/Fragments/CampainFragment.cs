@@ -167,8 +167,7 @@ namespace no.telsavia.handterminal.Fragments
             context.CampaignTransaction.Insert(ctDTO);
             Toast.MakeText(Application.Context, "Kampanjelinje er opprettet", ToastLength.Long).Show();
 
-            MainSync synco = new MainSync() ;
-            synco.Sync(typeof(TransactionSync));
+            new MainSync().Sync(typeof(TransactionSync));
         }
 
         private bool NewValueIsLegal(string newValue)

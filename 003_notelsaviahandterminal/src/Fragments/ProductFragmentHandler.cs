@@ -269,8 +269,7 @@ namespace no.telsavia.handterminal.Fragments
 
         private void RunTransactionService()
         {
-            var mainSyncService = new MainSync();
-            mainSyncService.Sync(typeof(TransactionSync));
+            new MainSync().Sync(typeof(TransactionSync));
         }
 
         #region print
@@ -293,8 +292,7 @@ namespace no.telsavia.handterminal.Fragments
 
             context.Transactions.CreatePrintAction(ProductID, printerSettings.Template.GetValueOrDefault(), printerSettings.ToQueue, printerSettings.Amount.GetValueOrDefault());
 
-            var mainSyncService = new MainSync();
-            mainSyncService.Sync(typeof(TransactionSync));
+            new MainSync().Sync(typeof(TransactionSync));
         }
         #endregion
 

@@ -283,9 +283,7 @@ namespace no.telsavia.handterminal.Fragments
 
             productInfoListView = fragmentView.FindViewById<ListView>(Resource.Id.productInfoListView);
             var productInfoDataList = new List<ProductInfoData>();
-            System.Type typemodelobj;
-            PropertyInfo[] properties;
-            foreach (PropertyInfo item in properties = (typemodelobj = typeof(SimpleProduct)).GetProperties())
+            foreach (PropertyInfo item in typeof(SimpleProduct).GetProperties())
             {
                 if (item.Name == "ID"
                     || item.Name == "DetailID"

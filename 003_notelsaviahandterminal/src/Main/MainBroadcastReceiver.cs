@@ -21,8 +21,7 @@ namespace no.telsavia.handterminal.Main
                 {
                     this.SyncStatusChanged();
                 }
-                var test = intent.GetIntExtra("TransactionStatus_IsOK", -1);
-                UpdateSyncStatus(test);
+                UpdateSyncStatus(intent.GetIntExtra("TransactionStatus_IsOK", -1));
             }
 
         }
